@@ -20,5 +20,6 @@ public enum VersionType {
 
 public enum PlatformType {
 	Desktop,
-	Mobile
+	Mobile,
+	Computer = Desktop
 }
