@@ -112,9 +112,10 @@ namespace UnityEngine
 		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue)
 		{
 			Control c = Record("HorizontalSlider", "", position, "");
-			float x;
-			if (Hit(c, out x) && c.rect.width > 0)
-				value = Math.Clamp(leftValue + (x - c.rect.x) / c.rect.width * (rightValue - leftValue), Math.Min(leftValue, rightValue), Math.Max(leftValue, rightValue));
+			// The thumb (assumed 10 GUI units wide) centres on the touch, so both ends can be reached.
+			float x, t = position.width > 10 ? c.rect.width * 10 / position.width : 0;
+			if (Hit(c, out x))
+				value = Math.Clamp(leftValue + (x - c.rect.x - t / 2) / (c.rect.width - t) * (rightValue - leftValue), Math.Min(leftValue, rightValue), Math.Max(leftValue, rightValue));
 			c.value = value.ToString(CultureInfo.InvariantCulture);
 			return value;
 		}
