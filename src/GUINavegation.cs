@@ -32,9 +32,9 @@ public class GUINavegation : MonoBehaviour {
 	private bool loading = false;
 	private string gamebuttontitle = "";
 	
-	private int prevSetType;
-	private int prevNumOfPlayers;
-	private int prevRackCount;
+	private static int prevSetType;
+	private static int prevNumOfPlayers;
+	private static int prevRackCount;
 	
 	public virtual void Awake() {
 		if(!ranOnce){
@@ -49,10 +49,11 @@ public class GUINavegation : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Snapshot of the settings that make a running game unusable if they change. They are compared
-	/// when the game button is pressed.
+	/// Snapshot of the settings that make a running game unusable if they change. It is taken when
+	/// the game scene starts and compared when the game button is pressed.
 	/// </summary>
 	public virtual void Start() {
+		if(Application.loadedLevelName != "Game") return;
 		prevSetType = GUISettingss.iSetType;
 		prevNumOfPlayers = GUISettingss.iPlayerCount;
 		prevRackCount = GUISettingss.iRackCount;
@@ -78,7 +79,7 @@ public class GUINavegation : MonoBehaviour {
 		if(GUI.Button(new Rect(width/2-320,0,145,60), gamebuttontitle))
 		{
 			// On the game scene the button always restarts. Elsewhere it restarts only if set
-			// type, player count or rack count differ from the values at this scene's Start.
+			// type, player count or rack count differ from the values at the game scene's Start.
 			if(gamebuttontitle == "New Game" || prevSetType != GUISettingss.iSetType || prevNumOfPlayers != GUISettingss.iPlayerCount || prevRackCount != GUISettingss.iRackCount)
 			{
 				GUISettingss.startNewGame = true;
