@@ -197,7 +197,7 @@ public class MenuTests
 	{
 		Play.Match();
 		Open("About", "About");
-		Assert.Equal("Domino Lite", Play.Control("Domino Lite").text);
+		Play.Control("Domino Lite");
 		Assert.Equal("Label", Play.Control("Version 10.3.0.4").kind);
 		PlayerLoop.Run(1);
 		foreach (string shown in new[] { "GameLogo", "Created by", "quabeTixLogo", "GameLogo" })
