@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using Boo.Lang.Runtime;
 using Helpers;
 using UnityEngine;
@@ -396,13 +397,13 @@ public class GameManager : MonoBehaviour
 			num2 = Convert.ToInt16(array[num++]);
 			num3 = Convert.ToInt16(array[num++]);
 			index = board.GetIndexOfTileWithValues(new Vector2(num2, num3));
-			x = (float)Convert.ToDouble(array[num++]);
-			y = (float)Convert.ToDouble(array[num++]);
-			z = (float)Convert.ToDouble(array[num++]);
+			x = (float)Convert.ToDouble(array[num++], CultureInfo.InvariantCulture);
+			y = (float)Convert.ToDouble(array[num++], CultureInfo.InvariantCulture);
+			z = (float)Convert.ToDouble(array[num++], CultureInfo.InvariantCulture);
 			pos = new Vector3(x, y, z);
-			x = (float)Convert.ToDouble(array[num++]);
-			y = (float)Convert.ToDouble(array[num++]);
-			z = (float)Convert.ToDouble(array[num++]);
+			x = (float)Convert.ToDouble(array[num++], CultureInfo.InvariantCulture);
+			y = (float)Convert.ToDouble(array[num++], CultureInfo.InvariantCulture);
+			z = (float)Convert.ToDouble(array[num++], CultureInfo.InvariantCulture);
 			lastEulerAngles = new Vector3(x, y, z);
 			board.tileObjs[index].transform.position = pos;
 			board.tileObjs[index].transform.eulerAngles = lastEulerAngles;
