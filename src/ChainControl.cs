@@ -51,10 +51,10 @@ public class ChainControl : MonoBehaviour {
 		for(i = 0; i < 4; i++ ) limits[i] = null;
 		
 		foreach (Transform child in transform){
-		    if (limits[0] == null || child.position.x > limits[0].localPosition.x) limits[0] = child;
-		    if (limits[1] == null || child.position.x < limits[1].localPosition.x) limits[1] = child;
-		    if (limits[2] == null || child.position.z > limits[2].localPosition.z) limits[2] = child;
-		    if (limits[3] == null || child.position.z < limits[3].localPosition.z) limits[3] = child;
+		    if (limits[0] == null || child.localPosition.x > limits[0].localPosition.x) limits[0] = child;
+		    if (limits[1] == null || child.localPosition.x < limits[1].localPosition.x) limits[1] = child;
+		    if (limits[2] == null || child.localPosition.z > limits[2].localPosition.z) limits[2] = child;
+		    if (limits[3] == null || child.localPosition.z < limits[3].localPosition.z) limits[3] = child;
 		}
 	}
 	
@@ -70,10 +70,10 @@ public class ChainControl : MonoBehaviour {
 			// Each limit child in turn is pulled back inside maxRadius of the world origin by
 			// shifting the whole chain.
 			for(i = 0; i < 4; i++ ) {
-				compareVect = pointVect + limits[i].position;
+				compareVect = pointVect + limits[i].localPosition;
 				if (compareVect.magnitude > maxRadius) {
 					compareVect = compareVect.normalized * maxRadius;
-					pointVect = compareVect - limits[i].position;
+					pointVect = compareVect - limits[i].localPosition;
 				}
 			}
 			
