@@ -517,7 +517,7 @@ public class CBoard : MonoBehaviour
 			if(dir == TILE_DIRECTION.S || dir == TILE_DIRECTION.N)
 			{
 				//go side
-				offsetList.Add(new Vector3(0, 0, tileSize.z));			
+				offsetList.Add(new Vector3(0, 0, -tileSize.z));			
 			}
 			
 			if(dir == TILE_DIRECTION.W) 
