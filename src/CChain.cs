@@ -485,6 +485,14 @@ public class CChain
 		// and each loop must run outward.
 		int mid = Count /  2;
 
+		// The pip the middle tile shows toward the first end, followed in from initialPip: each
+		// tile passes on the half it does not share with the tile before it.
+		int midPip = initialPip;
+		for (Index = 0; Index < mid; Index++) 
+		{
+			midPip = (tileList[Index] as GameObject).GetComponent<CTile>().valueSum - midPip;
+		}
+
 		Index = mid;
 		// The middle tile's orientation sets range, the pip the first loop matches against.
 		if((tileList[Index] as GameObject).GetComponent<CTile>().IsDouble()) 
@@ -492,7 +500,7 @@ public class CChain
 			targetDir = TILE_DIRECTION.UP;
 			range = (tileList[Index] as GameObject).GetComponent<CTile>().valueR;
 		}
-		else if((tileList[Index] as GameObject).GetComponent<CTile>().valueL == initialPip) 
+		else if((tileList[Index] as GameObject).GetComponent<CTile>().valueL == midPip) 
 		{
 			targetDir = TILE_DIRECTION.LEFT;
 			range = (tileList[Index] as GameObject).GetComponent<CTile>().valueR;
@@ -672,7 +680,8 @@ public class CChain
 		}
 
 		// The first-end half restarts the row state but begins toward +x, mirroring the other
-		// half.
+		// half, from the pip the middle tile shows toward the first end.
+		range = midPip;
 		chgDir = 1;
 		symCount = symTop/2;
 		asymCount = 0;

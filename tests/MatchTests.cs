@@ -1,0 +1,277 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class MatchTests
+{
+	/// <summary>
+	/// The open pips, the stack's size and the chain at one moment.
+	/// </summary>
+	public class State
+	{
+		public int first, last, stack;
+		public List<GameObject> chain;
+	}
+
+	/// <summary>
+	/// One turn seen from outside: whose it was, the state and that player's hand at its start and
+	/// at its end, and whether the driver gave the human input in it.
+	/// </summary>
+	public class Turn
+	{
+		public int player;
+		public State before, after;
+		public List<GameObject> hand, newHand;
+		public bool tapped;
+	}
+
+	static T Get<T>(GameObject go) where T : Component
+	{
+		return (T)go.GetComponent(typeof(T));
+	}
+
+	static int Stack(CBoard board)
+	{
+		return board.tileObjs.Count(t => !Get<CTile>(t).takenFromStack);
+	}
+
+	static List<GameObject> Hand(int player)
+	{
+		return GameManager.Players[player].tileObjs.Where(t => t != null).ToList();
+	}
+
+	static int Fits(GameObject tile, CBoard board)
+	{
+		CTile t = Get<CTile>(tile);
+		if (board.isFirstTurn)
+			return t.HasValues(board.firstPairOfValues) ? 1 : 0;
+		return (t.HasValue(board.Chain.initialPip) ? 1 : 0) + (t.HasValue(board.Chain.lastPip) ? 1 : 0);
+	}
+
+	static bool Busy(GameObject tile)
+	{
+		TileControl c = Get<TileControl>(tile);
+		return c.isAnimatingPos() || c.animateRot || c.animateLocalRot || c.animateScale;
+	}
+
+	internal static State Now(CBoard board)
+	{
+		return new State { first = board.Chain.initialPip, last = board.Chain.lastPip, stack = Stack(board),
+			chain = board.Chain.tileList.Cast<GameObject>().ToList() };
+	}
+
+	/// <summary>
+	/// Runs the match for up to the given game time, the human playing by double taps on a tile
+	/// that fits one end (or by tapping the stack when nothing fits), handing each turn to each as
+	/// it ends (while its tiles are still there), and returns the turns played.
+	/// Stops at the end of the match, when the Game level is left (the Lite trial) or when stop holds.
+	/// </summary>
+	internal static List<Turn> Drive(float seconds, System.Action<Turn> each = null, System.Func<bool> stop = null)
+	{
+		CBoard board = Play.Board;
+		GameManager manager = Play.Manager;
+		List<Turn> turns = new List<Turn>();
+		Turn turn = new Turn { player = manager.cntPlayerIndex, before = Now(board), hand = Hand(manager.cntPlayerIndex) };
+		float since = Time.time;
+		float end = Time.time + seconds;
+		while (Time.time < end)
+		{
+			// As a player would: a moment after the turn begins, and not while a tile is on its way.
+			if (manager.cntPlayerIndex == 0 && GameManager.Players[0].canDrag && Time.time > since + 0.6f && !GameManager.doubleClickDone
+				&& !Hand(0).Any(t => Busy(t) || Get<TileControl>(t).fasten))
+			{
+				GameObject tile = Hand(0).FirstOrDefault(t => Fits(t, board) == 1 || Fits(t, board) == 2 && board.Chain.Count == 1);
+				if (tile != null)
+					Play.DoubleTap(tile);
+				else if (!GameManager.Players[0].HasTileToPlace(board) && !board.IsStackEmpty())
+					Play.Tap(GameObject.Find("Stack"));
+				turn.tapped |= tile != null || !board.IsStackEmpty();
+			}
+			// A computer moves in the frame its turn begins, so each turn begins and ends with the
+			// state before that frame.
+			State state = Now(board);
+			List<GameObject>[] hands = Enumerable.Range(0, GameManager.Players.Length).Select(Hand).ToArray();
+			PlayerLoop.Step();
+			if (Application.loadedLevelName != "Game" || stop != null && stop())
+				break;
+			if (GameManager.bGameEnded || manager.cntPlayerIndex != turn.player)
+			{
+				turn.after = GameManager.bGameEnded ? Now(board) : state;
+				turn.newHand = GameManager.bGameEnded ? Hand(turn.player) : hands[turn.player];
+				turns.Add(turn);
+				if (each != null)
+					each(turn);
+				if (GameManager.bGameEnded)
+					break;
+				turn = new Turn { player = manager.cntPlayerIndex, before = state, hand = hands[manager.cntPlayerIndex] };
+				since = Time.time;
+			}
+		}
+		return turns;
+	}
+
+	/// <summary>
+	/// The overlap of two rects along x and along z (negative: the gap between them).
+	/// </summary>
+	static Vector2 Overlap(GameObject a, GameObject b)
+	{
+		Rect r = Get<TileControl>(a).GetRect(), s = Get<TileControl>(b).GetRect();
+		return new Vector2(Mathf.Min(r.xMax, s.xMax) - Mathf.Max(r.xMin, s.xMin), Mathf.Min(r.yMax, s.yMax) - Mathf.Max(r.yMin, s.yMin));
+	}
+
+	/// <summary>
+	/// The pip on the half of tile a nearer to tile b (valueR lies at +x RIGHT, +z UP, -x LEFT, -z DOWN).
+	/// </summary>
+	static int Facing(GameObject a, GameObject b)
+	{
+		Vector3 r = new Vector3[] { Vector3.right, Vector3.forward, -Vector3.right, -Vector3.forward }[(int)Get<TileControl>(a).direction];
+		return Vector3.Dot(r, b.transform.position - a.transform.position) > 0 ? Get<CTile>(a).valueR : Get<CTile>(a).valueL;
+	}
+
+	/// <summary>
+	/// Each pair of neighbours in the chain lies edge to edge and shows the same pip where they
+	/// meet, no two tiles overlap, and each end tile leaves its open pip outward.
+	/// </summary>
+	internal static void CheckLayout(State s)
+	{
+		List<GameObject> chain = s.chain;
+		for (int i = 0; i + 1 < chain.Count; i++)
+		{
+			Vector2 o = Overlap(chain[i], chain[i + 1]);
+			Assert.True(Mathf.Min(o.x, o.y) > -0.05f && Mathf.Min(o.x, o.y) < 0.05f && Mathf.Max(o.x, o.y) > 0.4f, "tiles " + i + " and " + (i + 1) + " do not meet: " + o);
+			Assert.True(Facing(chain[i], chain[i + 1]) == Facing(chain[i + 1], chain[i]), "tiles " + i + " and " + (i + 1) + " meet with different pips");
+			for (int j = i + 1; j < chain.Count; j++)
+				Assert.True(Mathf.Min(Overlap(chain[i], chain[j]).x, Overlap(chain[i], chain[j]).y) < 0.05f, "tiles " + i + " and " + j + " overlap");
+		}
+		if (chain.Count > 1)
+		{
+			Assert.Equal(Get<CTile>(chain[0]).valueSum - s.first, Facing(chain[0], chain[1]));
+			Assert.Equal(Get<CTile>(chain[chain.Count - 1]).valueSum - s.last, Facing(chain[chain.Count - 1], chain[chain.Count - 2]));
+		}
+	}
+
+	/// <summary>
+	/// Checks a turn against the rules and names what the player did: "open" (the opening pair at
+	/// the middle), "play" (a tile from the hand, laid as CheckLayout wants), "draw" or "pass"
+	/// (with no tile for either end).
+	/// </summary>
+	internal static string Check(Turn t)
+	{
+		List<GameObject> chain = t.after.chain;
+		int played = chain.Count - t.before.chain.Count;
+		if (t.before.chain.Count == 0)
+		{
+			Assert.True(played == 1 && Get<CTile>(chain[0]).HasValues(Play.Board.firstPairOfValues), "not the opening pair");
+			Assert.True(new Vector2(chain[0].transform.position.x, chain[0].transform.position.z).magnitude < 0.1f, "not at the middle");
+			return "open";
+		}
+		if (played == 1)
+		{
+			Assert.Contains(t.before.chain.Contains(chain[0]) ? chain[chain.Count - 1] : chain[0], t.hand);
+			Assert.Equal(t.hand.Count - 1, t.newHand.Count);
+			CheckLayout(t.after);
+			return "play";
+		}
+		Assert.Equal(0, played);
+		Assert.False(t.hand.Any(h => Get<CTile>(h).HasValue(t.before.first) || Get<CTile>(h).HasValue(t.before.last)), "did not play a tile it had");
+		if (t.before.stack > 0)
+		{
+			Assert.Equal(t.before.stack - 1, t.after.stack);
+			Assert.Equal(t.hand.Count + 1, t.newHand.Count);
+			return "draw";
+		}
+		Assert.Equal(t.hand, t.newHand);
+		return "pass";
+	}
+
+	[Theory]
+	[InlineData(2, 6, 1)]
+	[InlineData(4, 9, 15)]
+	public void NewMatchDealsTheHandsAndTheHighestDoubleBegins(int players, int set, int seed)
+	{
+		CBoard board = Play.Match(Play.Prefs(("PlayerCount", players), ("SetType", set), ("RackCount", 7)), seed);
+		int size = (set + 1) * (set + 2) / 2;
+		Assert.Equal(size, board.tileObjs.Select(t => Get<CTile>(t).valuePair).Distinct().Count());
+		Assert.Equal(size - 7 * players, Stack(board));
+		List<CTile> held = new List<CTile>();
+		for (int p = 0; p < players; p++)
+		{
+			Assert.Equal(7, Hand(p).Count);
+			held.AddRange(Hand(p).Select(Get<CTile>));
+		}
+		CTile best = held.Where(t => t.IsDouble()).OrderBy(t => t.valueSum).Last();
+		Assert.Equal(best.valuePair, board.firstPairOfValues);
+		Assert.Contains(best.gameObject, Hand(Play.Manager.cntPlayerIndex));
+	}
+
+	[Fact]
+	public void ComputersOpenPlayDrawAndPassAtEachDifficulty()
+	{
+		HashSet<string> done = new HashSet<string>();
+		foreach ((int difficulty, int players, int seed) in new[] { (0, 2, 1), (1, 2, 10), (2, 4, 1) })
+		{
+			Play.Match(Play.Prefs(("Difficulty", difficulty), ("TsThinkingBot", difficulty > 0 ? 1 : 0), ("PlayerCount", players), ("CWRotation", 1)), seed);
+			Drive(120, turn =>
+			{
+				if (turn.player > 0)
+					done.Add(Check(turn) + difficulty);
+			});
+		}
+		Assert.Superset(new HashSet<string> { "open0", "play0", "draw0", "play1", "open2", "play2", "pass2" }, done);
+	}
+
+	[Fact]
+	public void TurnsGoRoundAsSetAndAHumanWithoutPlayPasses()
+	{
+		int passes = 0;
+		foreach ((int clockwise, int seed) in new[] { (1, 14), (0, 10) })
+		{
+			Play.Match(Play.Prefs(("PlayerCount", 4), ("CWRotation", clockwise), ("Difficulty", 2)), seed);
+			List<Turn> turns = Drive(120, t => passes += t.player == 0 && !t.tapped && Check(t) == "pass" ? 1 : 0);
+			for (int i = 1; i < turns.Count; i++)
+				Assert.Equal((turns[i - 1].player + (clockwise == 1 ? 1 : 3)) % 4, turns[i].player);
+		}
+		Assert.True(passes > 0, "the human never passed by itself");
+	}
+
+	[Fact]
+	public void AnEmptiedHandWinsTheOtherPipsAndYesOrNoFollows()
+	{
+		Play.Match(Play.Prefs(("RackCount", 3), ("Difficulty", 1)), 5);
+		int[] totals = new int[2];
+		foreach (string answer in new[] { "Yes", "No" })
+		{
+			Drive(200);
+			Assert.True(GameManager.bGameEnded);
+			int winner = (int)GameManager.sPlayerIndex;
+			Assert.Empty(Hand(winner));
+			int pips = Hand(1 - winner).Sum(t => Get<CTile>(t).valueSum);
+			Assert.Equal(pips, GameManager.Players[winner].score);
+			totals[winner] += pips;
+			Assert.Equal(totals, GUISettingss.scores);
+			Assert.All(Hand(1 - winner), t => Assert.Equal(TILE_FACE.EDGE, Get<TileControl>(t).face));
+			PlayerLoop.Run(1);
+			Play.Control(winner == 0 ? "You won this match" : "Computer 1 won this match");
+			Play.Control("Player:     " + totals[0]);
+			Play.Control("Computer 1:     " + totals[1]);
+			Play.TapControl(answer);
+			Assert.True(Play.Until(() => answer == "No" ? Application.loadedLevelName == "Settings" : GameManager.bGameStarted, 15));
+		}
+		Assert.True(totals[0] > 0 && totals[1] > 0);
+	}
+
+	[Fact]
+	public void ABlockedEndRelaysTheChainAndPlayGoesOnFromItsEnds()
+	{
+		Play.Match(Play.Prefs(("PlayerCount", 4), ("CWRotation", 1), ("Difficulty", 2)), 2);
+		Drive(120, null, () => Play.Log.Any(l => l.StartsWith("##### The chain is closed at")));
+		State relaid = Now(Play.Board);
+		Assert.True(relaid.chain[relaid.chain.Count / 2].transform.position == Vector3.zero, "the chain was not relaid");
+		CheckLayout(relaid);
+		// The turn under way when the chain was relaid ends first; the next ones start from its new ends.
+		List<string> kinds = new List<string>();
+		Drive(60, t => kinds.Add(kinds.Count == 0 ? "" : Check(t)));
+		Assert.Contains("play", kinds);
+	}
+}
