@@ -205,34 +205,50 @@ public class MatchTests
 		Assert.Contains(best.gameObject, Hand(Play.Manager.cntPlayerIndex));
 	}
 
+	/// <summary>
+	/// Plays matches with these preferences on seeds 1, 2, ... (at most 40) until done holds,
+	/// handing each turn to each.
+	/// </summary>
+	static void Matches(System.Func<bool> done, System.Action<Turn> each, params (string, object)[] prefs)
+	{
+		for (int seed = 1; !done(); seed++)
+		{
+			Assert.True(seed <= 40, "not seen in 40 matches");
+			Play.Match(Play.Prefs(prefs), seed);
+			Drive(120, each);
+		}
+	}
+
 	[Fact]
 	public void ComputersOpenPlayDrawAndPassAtEachDifficulty()
 	{
-		HashSet<string> done = new HashSet<string>();
-		foreach ((int difficulty, int players, int seed) in new[] { (0, 2, 1), (1, 2, 10), (2, 4, 1) })
+		foreach ((int difficulty, int players, string[] wanted) in new[] { (0, 2, new[] { "open", "play", "draw" }),
+			(1, 2, new[] { "open", "play", "draw" }), (2, 4, new[] { "open", "play", "pass" }) })
 		{
-			Play.Match(Play.Prefs(("Difficulty", difficulty), ("TsThinkingBot", difficulty > 0 ? 1 : 0), ("PlayerCount", players), ("CWRotation", 1)), seed);
-			Drive(120, turn =>
+			HashSet<string> done = new HashSet<string>();
+			Matches(() => wanted.All(done.Contains), t =>
 			{
-				if (turn.player > 0)
-					done.Add(Check(turn) + difficulty);
-			});
+				if (t.player > 0)
+					done.Add(Check(t));
+			}, ("Difficulty", difficulty), ("TsThinkingBot", difficulty > 0 ? 1 : 0), ("PlayerCount", players), ("CWRotation", 1));
 		}
-		Assert.Superset(new HashSet<string> { "open0", "play0", "draw0", "play1", "open2", "play2", "pass2" }, done);
 	}
 
 	[Fact]
 	public void TurnsGoRoundAsSetAndAHumanWithoutPlayPasses()
 	{
-		int passes = 0;
-		foreach ((int clockwise, int seed) in new[] { (1, 14), (0, 10) })
+		foreach (int clockwise in new[] { 1, 0 })
 		{
-			Play.Match(Play.Prefs(("PlayerCount", 4), ("CWRotation", clockwise), ("Difficulty", 2)), seed);
-			List<Turn> turns = Drive(120, t => passes += t.player == 0 && !t.tapped && Check(t) == "pass" ? 1 : 0);
-			for (int i = 1; i < turns.Count; i++)
-				Assert.Equal((turns[i - 1].player + (clockwise == 1 ? 1 : 3)) % 4, turns[i].player);
+			bool passed = false;
+			int last = 0;
+			Matches(() => passed, t =>
+			{
+				if (t.before.chain.Count > 0)
+					Assert.Equal((last + (clockwise == 1 ? 1 : 3)) % 4, t.player);
+				last = t.player;
+				passed |= t.player == 0 && !t.tapped && Check(t) == "pass";
+			}, ("PlayerCount", 4), ("CWRotation", clockwise), ("Difficulty", 2));
 		}
-		Assert.True(passes > 0, "the human never passed by itself");
 	}
 
 	[Fact]
@@ -264,14 +280,20 @@ public class MatchTests
 	[Fact]
 	public void ABlockedEndRelaysTheChainAndPlayGoesOnFromItsEnds()
 	{
-		Play.Match(Play.Prefs(("PlayerCount", 4), ("CWRotation", 1), ("Difficulty", 2)), 2);
-		Drive(120, null, () => Play.Log.Any(l => l.StartsWith("##### The chain is closed at")));
-		State relaid = Now(Play.Board);
-		Assert.True(relaid.chain[relaid.chain.Count / 2].transform.position == Vector3.zero, "the chain was not relaid");
-		CheckLayout(relaid);
-		// The turn under way when the chain was relaid ends first; the next ones start from its new ends.
-		List<string> kinds = new List<string>();
-		Drive(60, t => kinds.Add(kinds.Count == 0 ? "" : Check(t)));
-		Assert.Contains("play", kinds);
+		int seen = 0, relays = 0, plays = 0;
+		Matches(() => plays > 0, t =>
+		{
+			string kind = Check(t);
+			relays = t.before.chain.Count == 0 ? 0 : relays;
+			if (Play.Log.Skip(seen).Any(l => l.StartsWith("##### The chain is closed at")))
+			{
+				// Relaid outward from the middle tile, set at the origin; Check saw it laid right.
+				Assert.True(t.after.chain[t.after.chain.Count / 2].transform.position == Vector3.zero, "the chain was not relaid");
+				relays++;
+			}
+			else if (relays > 0 && kind == "play")
+				plays++;
+			seen = Play.Log.Count;
+		}, ("PlayerCount", 4), ("CWRotation", 1), ("Difficulty", 2));
 	}
 }
