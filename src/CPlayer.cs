@@ -874,8 +874,8 @@ public class CPlayer : MonoBehaviour {
 				tileP=new TileToPlace();
 				tileP.gameTile=tileObjs[i];
 				tileP.id=id;
-				// For a double, or when valueL matches, otherVal and secondVal both come out as
-				// the matched pip.
+				// otherVal is the half left open once the tile is played and secondVal the matched
+				// pip; for a double both are the pip.
 				tileP.otherVal=mayVal!=pip ? mayVal : mayVal2;//param for estimating count of tiles for second/bottom pip value
 				tileP.secondVal=mayVal!=pip ? mayVal2 : mayVal;//param for estimating count of tiles for second pip value
 				tileP.row=Mathf.Max(mayVal2, mayVal);
