@@ -287,8 +287,9 @@ public class MatchTests
 			relays = t.before.chain.Count == 0 ? 0 : relays;
 			if (Play.Log.Skip(seen).Any(l => l.StartsWith("##### The chain is closed at")))
 			{
-				// Relaid outward from the middle tile, set at the origin; Check saw it laid right.
+				// Relaid outward from the middle tile, set at the origin.
 				Assert.True(t.after.chain[t.after.chain.Count / 2].transform.position == Vector3.zero, "the chain was not relaid");
+				CheckLayout(t.after);
 				relays++;
 			}
 			else if (relays > 0 && kind == "play")
