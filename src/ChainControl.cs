@@ -18,6 +18,8 @@ public class ChainControl : MonoBehaviour {
 	public void Start () {
 		myTransform = transform;
 		limits = new Transform[4];
+		// A chain tile pressed when the level was left never got its release.
+		isToMove = false;
 	}
 	
 	public void Update () {

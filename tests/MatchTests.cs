@@ -277,6 +277,21 @@ public class MatchTests
 		Assert.True(totals[0] > 0 && totals[1] > 0);
 	}
 
+	/// <summary>
+	/// Seed 7: the computer wins, and Yes lies over a chain tile, so the tap also presses it.
+	/// </summary>
+	[Fact]
+	public void YesOverTheChainStartsAMatchWhoseChainIsNotHeld()
+	{
+		Play.Match(Play.Prefs(("RackCount", 3), ("Difficulty", 1)), 7);
+		Drive(200);
+		Assert.Equal(1, GameManager.sPlayerIndex);
+		PlayerLoop.Run(1);
+		Play.TapControl("Yes");
+		Assert.True(Play.Until(() => GameManager.bGameStarted, 15));
+		Assert.False(ChainControl.isToMove);
+	}
+
 	[Fact]
 	public void ABlockedEndRelaysTheChainAndPlayGoesOnFromItsEnds()
 	{
