@@ -35,8 +35,6 @@ namespace UnityEngine
 	public class WWW
 	{
 		public string error { get; private set; }
-		public bool isDone { get { return true; } }
-		public string text { get { return ""; } }
 
 		public WWW(string url)
 		{

@@ -49,8 +49,6 @@ namespace UnityEngine
 			t.rotation = rotation;
 			return copy;
 		}
-
-		public static void Destroy(Object obj) { PlayerLoop.Destroy(obj); }
 	}
 
 	public sealed class GameObject : Object
@@ -58,8 +56,6 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool prefabRoot;
 		readonly Transform tr;
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name, params Type[] components)
 		{
@@ -118,8 +114,6 @@ namespace UnityEngine
 			PlayerLoop.Awaken(c);
 			return c;
 		}
-
-		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
 		// Creates the component (its field initializers and constructor run) without Awake.
 		internal Component Attach(Type type)
@@ -184,7 +178,6 @@ namespace UnityEngine
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return parentTr == null ? scale : Vector3.Scale(parentTr.lossyScale, scale); } }
-		public int childCount { get { return children.Count; } }
 
 		// Setting the parent keeps the world position, rotation and (as far as it can) scale.
 		public Transform parent

@@ -7,20 +7,14 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		readonly Collider hitCollider;
-		readonly Vector3 hitPoint;
-		readonly float hitDistance;
 
-		internal RaycastHit(Collider collider, Vector3 point, float distance)
+		internal RaycastHit(Collider collider)
 		{
 			hitCollider = collider;
-			hitPoint = point;
-			hitDistance = distance;
 		}
 
 		public Collider collider { get { return hitCollider; } }
 		public Transform transform { get { return hitCollider.transform; } }
-		public Vector3 point { get { return hitPoint; } }
-		public float distance { get { return hitDistance; } }
 	}
 
 	public static class Physics
@@ -38,7 +32,7 @@ namespace UnityEngine
 					if ((object)col != null && !col.destroyed && col.enabled && col.Hit(ray, out d) && d <= maxDistance)
 					{
 						maxDistance = d;
-						hitInfo = new RaycastHit(col, ray.GetPoint(d), d);
+						hitInfo = new RaycastHit(col);
 						found = true;
 					}
 				}

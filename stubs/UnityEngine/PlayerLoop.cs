@@ -16,7 +16,6 @@ namespace UnityEngine
 		internal static int frame;
 		static readonly Dictionary<string, Action> levels = new Dictionary<string, Action>();
 		static readonly List<MonoBehaviour> pendingAwake = new List<MonoBehaviour>();
-		static readonly List<Object> pendingDestroy = new List<Object>();
 		static readonly List<string> pendingKeys = new List<string>();
 		static Touch[] pendingTouches;
 		static bool building, inFrame, quitPending;
@@ -41,7 +40,6 @@ namespace UnityEngine
 			levels.Clear();
 			coroutines.Clear();
 			pendingAwake.Clear();
-			pendingDestroy.Clear();
 			pendingKeys.Clear();
 			pendingTouches = null;
 			mouseTarget = null;
@@ -132,9 +130,6 @@ namespace UnityEngine
 			{
 				inFrame = false;
 			}
-			foreach (Object o in pendingDestroy.ToArray())
-				DestroyNow(o);
-			pendingDestroy.Clear();
 			if (levelPending != null)
 			{
 				string name = levelPending;
@@ -238,15 +233,6 @@ namespace UnityEngine
 			quitPending = false;
 			Broadcast("OnApplicationQuit", false);
 			HasQuit = true;
-		}
-
-		// The engine destroys at the end of the frame; between frames it happens at once.
-		internal static void Destroy(Object o)
-		{
-			if (inFrame)
-				pendingDestroy.Add(o);
-			else
-				DestroyNow(o);
 		}
 
 		static void DestroyNow(Object o)
