@@ -14,29 +14,19 @@ public class InputTests
 		get { return GameManager.Players[0]; }
 	}
 
-	static bool HumanTurn()
-	{
-		return GameManager.sPlayerIndex == 0 && Human.canDrag;
-	}
-
 	/// <summary>
 	/// Starts a match and waits for the human's turn, with the racks laid out in view.
 	/// </summary>
 	static CBoard Begin(string prefs, int seed)
 	{
 		CBoard board = Play.Match(prefs, seed);
-		Assert.True(Play.Until(() => HumanTurn() && !CameraControl.blockInputs, 20), "the human's turn did not come");
+		Assert.True(Play.Until(() => Play.HumanTurn() && !CameraControl.blockInputs, 20), "the human's turn did not come");
 		return board;
-	}
-
-	static CTile Tile(GameObject go)
-	{
-		return (CTile)go.GetComponent(typeof(CTile));
 	}
 
 	static GameObject Rack(int a, int b)
 	{
-		return Human.tileObjs.First(t => t != null && Tile(t).HasValues(a, b));
+		return Play.Hand(0).First(t => Play.Get<CTile>(t).HasValues(a, b));
 	}
 
 	/// <summary>
@@ -45,14 +35,9 @@ public class InputTests
 	static GameObject Fitting(CBoard board, int pips)
 	{
 		int[] ends = new[] { board.Chain.initialPip, board.Chain.lastPip }.Distinct().ToArray();
-		GameObject found = Human.tileObjs.FirstOrDefault(t => t != null && ends.Count(Tile(t).HasValue) == pips);
+		GameObject found = Play.Hand(0).FirstOrDefault(t => ends.Count(Play.Get<CTile>(t).HasValue) == pips);
 		Assert.True(found != null, "no rack tile holding " + pips + " open pips");
 		return found;
-	}
-
-	static void Wait(float seconds)
-	{
-		PlayerLoop.Run(seconds);
 	}
 
 	/// <summary>
@@ -63,8 +48,21 @@ public class InputTests
 		CBoard board = Begin(prefs, 2);
 		Play.DoubleTap(Rack(6, 6));
 		Assert.True(Play.Until(() => board.Chain.Count == 1, 5));
-		Assert.True(Play.Until(HumanTurn, 30), "the human's second turn did not come");
+		Assert.True(Play.Until(Play.HumanTurn, 30), "the human's second turn did not come");
 		return board;
+	}
+
+	/// <summary>
+	/// Double taps a rack tile that may not be placed: it stays in the rack, the chain keeps this
+	/// many tiles and the turn stays the human's.
+	/// </summary>
+	static void Refused(CBoard board, GameObject tile, int chained)
+	{
+		Play.DoubleTap(tile);
+		PlayerLoop.Run(1);
+		Assert.Equal(chained, board.Chain.Count);
+		Assert.Equal(Human.transform, tile.transform.parent);
+		Assert.True(Play.HumanTurn());
 	}
 
 	static void Finger(TouchPhase phase, Vector2 p, Vector2 delta = default(Vector2))
@@ -94,26 +92,16 @@ public class InputTests
 		CBoard board = Begin(null, 2);
 
 		// First turn: any tile but the required pair goes back.
-		GameObject other = Rack(1, 1);
-		Play.DoubleTap(other);
-		Wait(1);
-		Assert.Equal(0, board.Chain.Count);
-		Assert.Equal(Human.transform, other.transform.parent);
-		Assert.True(HumanTurn());
+		Refused(board, Rack(1, 1), 0);
 
 		Play.DoubleTap(Rack(6, 6));
 		Assert.True(Play.Until(() => GameManager.sPlayerIndex != 0, 5));
 		Assert.Equal(1, board.Chain.Count);
 		Assert.Equal(6, Human.CountTilesOnHand());
 
-		Assert.True(Play.Until(HumanTurn, 30));
+		Assert.True(Play.Until(Play.HumanTurn, 30));
 		int chained = board.Chain.Count, held = Human.CountTilesOnHand();
-		GameObject none = Fitting(board, 0);
-		Play.DoubleTap(none);
-		Wait(1);
-		Assert.Equal(chained, board.Chain.Count);
-		Assert.Equal(Human.transform, none.transform.parent);
-		Assert.True(HumanTurn());
+		Refused(board, Fitting(board, 0), chained);
 
 		GameObject one = Fitting(board, 1);
 		Play.DoubleTap(one);
@@ -129,11 +117,11 @@ public class InputTests
 		CBoard board = Begin(null, 2);
 		GameObject pair = Rack(6, 6);
 		Play.Tap(pair);
-		Wait(0.5f);
+		PlayerLoop.Run(0.5f);
 		Play.Tap(pair);
-		Wait(3);
+		PlayerLoop.Run(3);
 		Assert.Equal(0, board.Chain.Count);
-		Assert.True(HumanTurn());
+		Assert.True(Play.HumanTurn());
 	}
 
 	[Fact]
@@ -148,10 +136,10 @@ public class InputTests
 		Press(rack, end + new Vector2(-250, 300));
 		Assert.False(board.indicators.IsShowing());
 		Finger(TouchPhase.Ended, end + new Vector2(-250, 300));
-		Wait(2);
+		PlayerLoop.Run(2);
 		Assert.Equal(Human.transform, tile.transform.parent);
 		Assert.Equal(rack, Play.ScreenOf(tile));
-		Assert.True(HumanTurn());
+		Assert.True(Play.HumanTurn());
 
 		Vector3 view = Camera.main.transform.eulerAngles;
 		Press(rack, end + new Vector2(0, -60));
@@ -163,7 +151,7 @@ public class InputTests
 		Finger(TouchPhase.Ended, spot);
 		Assert.True(Play.Until(() => GameManager.sPlayerIndex != 0, 5));
 		Assert.Equal(2, board.Chain.Count);
-		Wait(1);
+		PlayerLoop.Run(1);
 		Assert.Equal(indicator.transform.position.x, tile.transform.position.x, 2);
 		Assert.Equal(indicator.transform.position.z, tile.transform.position.z, 2);
 	}
@@ -181,10 +169,10 @@ public class InputTests
 		// Seed 2: the human holds the required 6|6.
 		Begin(null, 2);
 		Play.Tap(GameObject.Find("Stack"));
-		Wait(1);
+		PlayerLoop.Run(1);
 		Assert.True(Play.Logged("[sound] tileToPlaceClip"));
 		Assert.Equal(7, Human.CountTilesOnHand());
-		Assert.True(HumanTurn());
+		Assert.True(Play.HumanTurn());
 	}
 
 	[Fact]
@@ -196,7 +184,7 @@ public class InputTests
 		int i = System.Array.IndexOf(Human.tileObjs, tile), j = System.Array.IndexOf(Human.tileObjs, neighbour);
 		Press(from, to, 4);
 		Finger(TouchPhase.Ended, to);
-		Wait(2);
+		PlayerLoop.Run(2);
 		Assert.Same(neighbour, Human.tileObjs[i]);
 		Assert.Same(tile, Human.tileObjs[j]);
 		Assert.Equal(to, Play.ScreenOf(tile));
@@ -226,7 +214,7 @@ public class InputTests
 		// also on a later drag.
 		CBoard board = SecondTurn();
 		GameObject tile = board.Chain.GetFirstTile();
-		float radius = ((ChainControl)tile.transform.parent.GetComponent(typeof(ChainControl))).maxRadius;
+		float radius = Play.Get<ChainControl>(tile.transform.parent.gameObject).maxRadius;
 		PlayerLoop.Drag(Play.ScreenOf(tile), new Vector2(480, 640));
 		Assert.Equal(5, tile.transform.position.x, 0);
 		foreach (float x in new float[] { 720, 0 })
@@ -254,10 +242,10 @@ public class InputTests
 		PlayerLoop.Tap(new Vector2(100, 900));
 		Assert.DoesNotContain(GUI.Controls, c => c.text == "showInstructionsTexture");
 
-		Light light = (Light)GameObject.Find("Directional light").GetComponent(typeof(Light));
+		Light light = Play.Get<Light>(GameObject.Find("Directional light"));
 		Assert.Equal(LightShadows.Soft, light.shadows);
 		Play.Match(Play.Prefs(("FasterRender", 1)), 2);
-		light = (Light)GameObject.Find("Directional light").GetComponent(typeof(Light));
+		light = Play.Get<Light>(GameObject.Find("Directional light"));
 		Assert.Equal(LightShadows.None, light.shadows);
 	}
 }

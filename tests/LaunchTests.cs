@@ -17,14 +17,9 @@ public class LaunchTests
 		return GUI.Controls.Exists(c => c.kind == "Label" && c.text == text);
 	}
 
-	static bool HumanToMove()
-	{
-		return GameManager.sPlayerIndex == 0 && GameManager.Players[0].canDrag;
-	}
-
 	static string Tile(GameObject tile)
 	{
-		CTile values = (CTile)tile.GetComponent(typeof(CTile));
+		CTile values = Play.Get<CTile>(tile);
 		return values.valueL + "|" + values.valueR;
 	}
 
@@ -59,7 +54,7 @@ public class LaunchTests
 	{
 		Play.Launch();
 		Application.LoadLevel("Intro");
-		PlayIntroSound intro = (PlayIntroSound)GameObject.Find("Intro").GetComponent(typeof(PlayIntroSound));
+		PlayIntroSound intro = Play.Get<PlayIntroSound>(GameObject.Find("Intro"));
 		intro.versionType = VersionType.HD;
 		intro.licenseCheck = check;
 		intro.appStore = store;
@@ -116,14 +111,14 @@ public class LaunchTests
 			// Seed 1: Computer 1 opens with 6|6 and the human answers with 1|6.
 			string prefs = Play.Prefs();
 			Play.Match(prefs, 1);
-			Assert.True(Play.Until(HumanToMove, 10));
+			Assert.True(Play.Until(Play.HumanTurn, 10));
 			Play.DoubleTap(GameManager.Players[0].GetTileOfValues(1, 6));
-			Assert.True(Play.Until(() => Play.Board.Chain.Count == 3 && HumanToMove(), 15));
+			Assert.True(Play.Until(() => Play.Board.Chain.Count == 3 && Play.HumanTurn(), 15));
 			string saved = Match();
 			Quit();
 
 			Play.Match(prefs, 2);
-			Assert.True(Play.Until(HumanToMove, 5));
+			Assert.True(Play.Until(Play.HumanTurn, 5));
 			Assert.Equal(saved, Match());
 		}
 		finally
@@ -139,7 +134,7 @@ public class LaunchTests
 		string prefs = Play.Prefs(("CurrentGameState", "4|0|1|1|1|5|0|4|0|6|2|3|0|5|2|5|65|182|3|1|5|1|6|-1.5|0|0|0|0|0|6|6|0|0|0|0|270|0|5|6|1.5|0|0|0|180|0|"));
 		Play.Match(prefs);
 		Assert.Equal(3, Play.Board.Chain.Count);
-		Assert.True(Play.Until(HumanToMove, 5));
+		Assert.True(Play.Until(Play.HumanTurn, 5));
 		Play.DoubleTap(GameManager.Players[0].tileObjs[0]);
 		Assert.True(Play.Until(() => GameManager.bGameEnded, 5));
 		Quit();

@@ -8,7 +8,7 @@ public class MatchTests
 	/// <summary>
 	/// The open pips, the stack's size and the chain at one moment.
 	/// </summary>
-	public class State
+	class State
 	{
 		public int first, last, stack;
 		public List<GameObject> chain;
@@ -18,7 +18,7 @@ public class MatchTests
 	/// One turn seen from outside: whose it was, the state and that player's hand at its start and
 	/// at its end, and whether the driver gave the human input in it.
 	/// </summary>
-	public class Turn
+	class Turn
 	{
 		public int player;
 		public State before, after;
@@ -26,24 +26,14 @@ public class MatchTests
 		public bool tapped;
 	}
 
-	static T Get<T>(GameObject go) where T : Component
-	{
-		return (T)go.GetComponent(typeof(T));
-	}
-
 	static int Stack(CBoard board)
 	{
-		return board.tileObjs.Count(t => !Get<CTile>(t).takenFromStack);
-	}
-
-	static List<GameObject> Hand(int player)
-	{
-		return GameManager.Players[player].tileObjs.Where(t => t != null).ToList();
+		return board.tileObjs.Count(t => !Play.Get<CTile>(t).takenFromStack);
 	}
 
 	static int Fits(GameObject tile, CBoard board)
 	{
-		CTile t = Get<CTile>(tile);
+		CTile t = Play.Get<CTile>(tile);
 		if (board.isFirstTurn)
 			return t.HasValues(board.firstPairOfValues) ? 1 : 0;
 		return (t.HasValue(board.Chain.initialPip) ? 1 : 0) + (t.HasValue(board.Chain.lastPip) ? 1 : 0);
@@ -51,11 +41,11 @@ public class MatchTests
 
 	static bool Busy(GameObject tile)
 	{
-		TileControl c = Get<TileControl>(tile);
+		TileControl c = Play.Get<TileControl>(tile);
 		return c.isAnimatingPos() || c.animateRot || c.animateLocalRot || c.animateScale;
 	}
 
-	internal static State Now(CBoard board)
+	static State Now(CBoard board)
 	{
 		return new State { first = board.Chain.initialPip, last = board.Chain.lastPip, stack = Stack(board),
 			chain = board.Chain.tileList.Cast<GameObject>().ToList() };
@@ -67,21 +57,21 @@ public class MatchTests
 	/// it ends (while its tiles are still there), and returns the turns played.
 	/// Stops at the end of the match, when the Game level is left (the Lite trial) or when stop holds.
 	/// </summary>
-	internal static List<Turn> Drive(float seconds, System.Action<Turn> each = null, System.Func<bool> stop = null)
+	static List<Turn> Drive(float seconds, System.Action<Turn> each = null, System.Func<bool> stop = null)
 	{
 		CBoard board = Play.Board;
 		GameManager manager = Play.Manager;
 		List<Turn> turns = new List<Turn>();
-		Turn turn = new Turn { player = manager.cntPlayerIndex, before = Now(board), hand = Hand(manager.cntPlayerIndex) };
+		Turn turn = new Turn { player = manager.cntPlayerIndex, before = Now(board), hand = Play.Hand(manager.cntPlayerIndex) };
 		float since = Time.time;
 		float end = Time.time + seconds;
 		while (Time.time < end)
 		{
 			// As a player would: a moment after the turn begins, and not while a tile is on its way.
 			if (manager.cntPlayerIndex == 0 && GameManager.Players[0].canDrag && Time.time > since + 0.6f && !GameManager.doubleClickDone
-				&& !Hand(0).Any(t => Busy(t) || Get<TileControl>(t).fasten))
+				&& !Play.Hand(0).Any(t => Busy(t) || Play.Get<TileControl>(t).fasten))
 			{
-				GameObject tile = Hand(0).FirstOrDefault(t => Fits(t, board) == 1 || Fits(t, board) == 2 && board.Chain.Count == 1);
+				GameObject tile = Play.Hand(0).FirstOrDefault(t => Fits(t, board) == 1 || Fits(t, board) == 2 && board.Chain.Count == 1);
 				if (tile != null)
 					Play.DoubleTap(tile);
 				else if (!GameManager.Players[0].HasTileToPlace(board) && !board.IsStackEmpty())
@@ -91,14 +81,14 @@ public class MatchTests
 			// A computer moves in the frame its turn begins, so each turn begins and ends with the
 			// state before that frame.
 			State state = Now(board);
-			List<GameObject>[] hands = Enumerable.Range(0, GameManager.Players.Length).Select(Hand).ToArray();
+			List<GameObject>[] hands = Enumerable.Range(0, GameManager.Players.Length).Select(Play.Hand).ToArray();
 			PlayerLoop.Step();
 			if (Application.loadedLevelName != "Game" || stop != null && stop())
 				break;
 			if (GameManager.bGameEnded || manager.cntPlayerIndex != turn.player)
 			{
 				turn.after = GameManager.bGameEnded ? Now(board) : state;
-				turn.newHand = GameManager.bGameEnded ? Hand(turn.player) : hands[turn.player];
+				turn.newHand = GameManager.bGameEnded ? Play.Hand(turn.player) : hands[turn.player];
 				turns.Add(turn);
 				if (each != null)
 					each(turn);
@@ -116,7 +106,7 @@ public class MatchTests
 	/// </summary>
 	static Vector2 Overlap(GameObject a, GameObject b)
 	{
-		Rect r = Get<TileControl>(a).GetRect(), s = Get<TileControl>(b).GetRect();
+		Rect r = Play.Get<TileControl>(a).GetRect(), s = Play.Get<TileControl>(b).GetRect();
 		return new Vector2(Mathf.Min(r.xMax, s.xMax) - Mathf.Max(r.xMin, s.xMin), Mathf.Min(r.yMax, s.yMax) - Mathf.Max(r.yMin, s.yMin));
 	}
 
@@ -125,15 +115,15 @@ public class MatchTests
 	/// </summary>
 	static int Facing(GameObject a, GameObject b)
 	{
-		Vector3 r = new Vector3[] { Vector3.right, Vector3.forward, -Vector3.right, -Vector3.forward }[(int)Get<TileControl>(a).direction];
-		return Vector3.Dot(r, b.transform.position - a.transform.position) > 0 ? Get<CTile>(a).valueR : Get<CTile>(a).valueL;
+		Vector3 r = new Vector3[] { Vector3.right, Vector3.forward, -Vector3.right, -Vector3.forward }[(int)Play.Get<TileControl>(a).direction];
+		return Vector3.Dot(r, b.transform.position - a.transform.position) > 0 ? Play.Get<CTile>(a).valueR : Play.Get<CTile>(a).valueL;
 	}
 
 	/// <summary>
 	/// Each pair of neighbours in the chain lies edge to edge and shows the same pip where they
 	/// meet, no two tiles overlap, and each end tile leaves its open pip outward.
 	/// </summary>
-	internal static void CheckLayout(State s)
+	static void CheckLayout(State s)
 	{
 		List<GameObject> chain = s.chain;
 		for (int i = 0; i + 1 < chain.Count; i++)
@@ -146,8 +136,8 @@ public class MatchTests
 		}
 		if (chain.Count > 1)
 		{
-			Assert.Equal(Get<CTile>(chain[0]).valueSum - s.first, Facing(chain[0], chain[1]));
-			Assert.Equal(Get<CTile>(chain[chain.Count - 1]).valueSum - s.last, Facing(chain[chain.Count - 1], chain[chain.Count - 2]));
+			Assert.Equal(Play.Get<CTile>(chain[0]).valueSum - s.first, Facing(chain[0], chain[1]));
+			Assert.Equal(Play.Get<CTile>(chain[chain.Count - 1]).valueSum - s.last, Facing(chain[chain.Count - 1], chain[chain.Count - 2]));
 		}
 	}
 
@@ -156,13 +146,13 @@ public class MatchTests
 	/// the middle), "play" (a tile from the hand, laid as CheckLayout wants), "draw" or "pass"
 	/// (with no tile for either end).
 	/// </summary>
-	internal static string Check(Turn t)
+	static string Check(Turn t)
 	{
 		List<GameObject> chain = t.after.chain;
 		int played = chain.Count - t.before.chain.Count;
 		if (t.before.chain.Count == 0)
 		{
-			Assert.True(played == 1 && Get<CTile>(chain[0]).HasValues(Play.Board.firstPairOfValues), "not the opening pair");
+			Assert.True(played == 1 && Play.Get<CTile>(chain[0]).HasValues(Play.Board.firstPairOfValues), "not the opening pair");
 			Assert.True(new Vector2(chain[0].transform.position.x, chain[0].transform.position.z).magnitude < 0.1f, "not at the middle");
 			return "open";
 		}
@@ -174,7 +164,7 @@ public class MatchTests
 			return "play";
 		}
 		Assert.Equal(0, played);
-		Assert.False(t.hand.Any(h => Get<CTile>(h).HasValue(t.before.first) || Get<CTile>(h).HasValue(t.before.last)), "did not play a tile it had");
+		Assert.False(t.hand.Any(h => Play.Get<CTile>(h).HasValue(t.before.first) || Play.Get<CTile>(h).HasValue(t.before.last)), "did not play a tile it had");
 		if (t.before.stack > 0)
 		{
 			Assert.Equal(t.before.stack - 1, t.after.stack);
@@ -192,17 +182,17 @@ public class MatchTests
 	{
 		CBoard board = Play.Match(Play.Prefs(("PlayerCount", players), ("SetType", set), ("RackCount", 7)), seed);
 		int size = (set + 1) * (set + 2) / 2;
-		Assert.Equal(size, board.tileObjs.Select(t => Get<CTile>(t).valuePair).Distinct().Count());
+		Assert.Equal(size, board.tileObjs.Select(t => Play.Get<CTile>(t).valuePair).Distinct().Count());
 		Assert.Equal(size - 7 * players, Stack(board));
 		List<CTile> held = new List<CTile>();
 		for (int p = 0; p < players; p++)
 		{
-			Assert.Equal(7, Hand(p).Count);
-			held.AddRange(Hand(p).Select(Get<CTile>));
+			Assert.Equal(7, Play.Hand(p).Count);
+			held.AddRange(Play.Hand(p).Select(Play.Get<CTile>));
 		}
 		CTile best = held.Where(t => t.IsDouble()).OrderBy(t => t.valueSum).Last();
 		Assert.Equal(best.valuePair, board.firstPairOfValues);
-		Assert.Contains(best.gameObject, Hand(Play.Manager.cntPlayerIndex));
+		Assert.Contains(best.gameObject, Play.Hand(Play.Manager.cntPlayerIndex));
 	}
 
 	/// <summary>
@@ -261,12 +251,12 @@ public class MatchTests
 			Drive(200);
 			Assert.True(GameManager.bGameEnded);
 			int winner = (int)GameManager.sPlayerIndex;
-			Assert.Empty(Hand(winner));
-			int pips = Hand(1 - winner).Sum(t => Get<CTile>(t).valueSum);
+			Assert.Empty(Play.Hand(winner));
+			int pips = Play.Hand(1 - winner).Sum(t => Play.Get<CTile>(t).valueSum);
 			Assert.Equal(pips, GameManager.Players[winner].score);
 			totals[winner] += pips;
 			Assert.Equal(totals, GUISettingss.scores);
-			Assert.All(Hand(1 - winner), t => Assert.Equal(TILE_FACE.EDGE, Get<TileControl>(t).face));
+			Assert.All(Play.Hand(1 - winner), t => Assert.Equal(TILE_FACE.EDGE, Play.Get<TileControl>(t).face));
 			PlayerLoop.Run(1);
 			Play.Control(winner == 0 ? "You won this match" : "Computer 1 won this match");
 			Play.Control("Player:     " + totals[0]);

@@ -35,7 +35,7 @@ public class MenuTests
 
 	static string Hand(int player)
 	{
-		return string.Join(" ", GameManager.Players[player].tileObjs.Where(t => t != null).Select(t => ((CTile)t.GetComponent(typeof(CTile))).valuePair.ToString()));
+		return string.Join(" ", Play.Hand(player).Select(t => Play.Get<CTile>(t).valuePair.ToString()));
 	}
 
 	static bool Selected(string text)
@@ -64,7 +64,7 @@ public class MenuTests
 		Assert.Equal(9, GUISettingss.iSetType);
 		Assert.Equal(55, Play.Board.tileObjs.Length);
 		Assert.Equal(4, GameManager.Players.Length);
-		Assert.Equal(4 * 7, Play.Board.tileObjs.Count(t => ((CTile)t.GetComponent(typeof(CTile))).takenFromStack));
+		Assert.Equal(4 * 7, Play.Board.tileObjs.Count(t => Play.Get<CTile>(t).takenFromStack));
 		Assert.Equal(2, GUISettingss.selDifficulty);
 		Assert.True(GUISettingss.isThinkingBot);
 		Assert.True(GUISettingss.isOrderClockwise);
@@ -77,7 +77,7 @@ public class MenuTests
 		Assert.Equal("Ebony", board.Find("Mesa/Mesa").renderer.material.name);
 		Assert.Equal("Logo", board.Find("Mesa/Logo").renderer.material.name);
 		Assert.False(GameManager.Players[1].tileObjs[0].renderer.enabled);
-		Assert.Equal(LightShadows.None, ((Light)GameObject.Find("Directional light").GetComponent(typeof(Light))).shadows);
+		Assert.Equal(LightShadows.None, Play.Get<Light>(GameObject.Find("Directional light")).shadows);
 		Assert.DoesNotContain(GUI.Controls, c => c.text == "showInstructionsTexture");
 
 		// Saved when leaving for the game.

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -75,12 +76,43 @@ public static class Play
 
 	public static CBoard Board
 	{
-		get { return (CBoard)GameObject.Find("Board").GetComponent(typeof(CBoard)); }
+		get { return Get<CBoard>(GameObject.Find("Board")); }
 	}
 
 	public static GameManager Manager
 	{
-		get { return (GameManager)GameObject.Find("GameManager").GetComponent(typeof(GameManager)); }
+		get { return Get<GameManager>(GameObject.Find("GameManager")); }
+	}
+
+	public static T Get<T>(GameObject go) where T : Component
+	{
+		return (T)go.GetComponent(typeof(T));
+	}
+
+	/// <summary>
+	/// A new l|r tile from the board's prefab, lying this way at this x.
+	/// </summary>
+	public static GameObject Tile(int l, int r, TILE_DIRECTION dir = TILE_DIRECTION.UP, float x = 0)
+	{
+		GameObject go = (GameObject)UnityEngine.Object.Instantiate(Board.tilePrefab);
+		Get<CTile>(go).SetValues(l, r);
+		go.transform.position = new Vector3(x, 0, 0);
+		Get<TileControl>(go).Init();
+		Get<TileControl>(go).FlipTile(dir);
+		return go;
+	}
+
+	/// <summary>
+	/// The tiles on this player's rack.
+	/// </summary>
+	public static List<GameObject> Hand(int player)
+	{
+		return GameManager.Players[player].tileObjs.Where(t => t != null).ToList();
+	}
+
+	public static bool HumanTurn()
+	{
+		return GameManager.sPlayerIndex == 0 && GameManager.Players[0].canDrag;
 	}
 
 	/// <summary>

@@ -10,21 +10,6 @@ using static TILE_DIRECTION;
 /// </summary>
 public class RuleTests
 {
-	static T Get<T>(GameObject go) where T : Component
-	{
-		return (T)go.GetComponent(typeof(T));
-	}
-
-	static GameObject Tile(int l, int r, TILE_DIRECTION dir = UP, float x = 0)
-	{
-		GameObject go = (GameObject)Object.Instantiate(Play.Board.tilePrefab);
-		Get<CTile>(go).SetValues(l, r);
-		go.transform.position = new Vector3(x, 0, 0);
-		Get<TileControl>(go).Init();
-		Get<TileControl>(go).FlipTile(dir);
-		return go;
-	}
-
 	/// <summary>
 	/// These tiles as the board's chain, first end first, with these open pips.
 	/// </summary>
@@ -45,7 +30,7 @@ public class RuleTests
 
 	static Vector2 Pair(GameObject tile)
 	{
-		return Get<CTile>(tile).valuePair;
+		return Play.Get<CTile>(tile).valuePair;
 	}
 
 	[Fact]
@@ -54,31 +39,31 @@ public class RuleTests
 		Play.Match();
 		// A lone 4|4 standing across the row (UP): a computer's tile must already lie with its 4
 		// toward the double (LEFT puts valueR at -x), or it does not match.
-		CChain chain = Chain(4, 4, Tile(4, 4, UP));
-		Assert.Equal(MATCH_CASE.A, chain.MatchTile(Tile(2, 4, LEFT), CHAIN_POS.LAST, true));
-		Assert.Equal(MATCH_CASE.C, chain.MatchTile(Tile(2, 4, RIGHT), CHAIN_POS.LAST, true));
-		Assert.Equal(MATCH_CASE.NONE, chain.MatchTile(Tile(2, 4, UP), CHAIN_POS.LAST, true));
-		Assert.Equal(MATCH_CASE.NONE, chain.MatchTile(Tile(2, 3, LEFT), CHAIN_POS.LAST, true));
+		CChain chain = Chain(4, 4, Play.Tile(4, 4, UP));
+		Assert.Equal(MATCH_CASE.A, chain.MatchTile(Play.Tile(2, 4, LEFT), CHAIN_POS.LAST, true));
+		Assert.Equal(MATCH_CASE.C, chain.MatchTile(Play.Tile(2, 4, RIGHT), CHAIN_POS.LAST, true));
+		Assert.Equal(MATCH_CASE.NONE, chain.MatchTile(Play.Tile(2, 4, UP), CHAIN_POS.LAST, true));
+		Assert.Equal(MATCH_CASE.NONE, chain.MatchTile(Play.Tile(2, 3, LEFT), CHAIN_POS.LAST, true));
 		// A human's tile is turned by the side it is dropped on; too far away it matches nothing.
-		GameObject dropped = Tile(2, 4, UP, 1.5f);
+		GameObject dropped = Play.Tile(2, 4, UP, 1.5f);
 		Assert.Equal(MATCH_CASE.A, chain.MatchTile(dropped, CHAIN_POS.FIRST, false));
-		Assert.Equal(LEFT, Get<TileControl>(dropped).direction);
-		dropped = Tile(2, 4, UP, -1.5f);
+		Assert.Equal(LEFT, Play.Get<TileControl>(dropped).direction);
+		dropped = Play.Tile(2, 4, UP, -1.5f);
 		Assert.Equal(MATCH_CASE.C, chain.MatchTile(dropped, CHAIN_POS.FIRST, false));
-		Assert.Equal(RIGHT, Get<TileControl>(dropped).direction);
-		Assert.Equal(MATCH_CASE.NONE, chain.MatchTile(Tile(2, 4, UP, 20), CHAIN_POS.FIRST, false));
+		Assert.Equal(RIGHT, Play.Get<TileControl>(dropped).direction);
+		Assert.Equal(MATCH_CASE.NONE, chain.MatchTile(Play.Tile(2, 4, UP, 20), CHAIN_POS.FIRST, false));
 
 		// A double stands across a plain end: 2|5 RIGHT (5 at +x), then 2|5 UP (5 at +z).
-		chain = Chain(2, 5, Tile(2, 5, RIGHT));
-		Assert.Equal(MATCH_CASE.A, chain.MatchTile(Tile(5, 5, UP), CHAIN_POS.LAST, true));
-		Assert.Equal(MATCH_CASE.C, chain.MatchTile(Tile(2, 2, DOWN), CHAIN_POS.FIRST, true));
-		Assert.Equal(MATCH_CASE.NONE, chain.MatchTile(Tile(5, 5, RIGHT), CHAIN_POS.LAST, true));
-		dropped = Tile(5, 5, RIGHT, 1.5f);
+		chain = Chain(2, 5, Play.Tile(2, 5, RIGHT));
+		Assert.Equal(MATCH_CASE.A, chain.MatchTile(Play.Tile(5, 5, UP), CHAIN_POS.LAST, true));
+		Assert.Equal(MATCH_CASE.C, chain.MatchTile(Play.Tile(2, 2, DOWN), CHAIN_POS.FIRST, true));
+		Assert.Equal(MATCH_CASE.NONE, chain.MatchTile(Play.Tile(5, 5, RIGHT), CHAIN_POS.LAST, true));
+		dropped = Play.Tile(5, 5, RIGHT, 1.5f);
 		Assert.Equal(MATCH_CASE.A, chain.MatchTile(dropped, CHAIN_POS.LAST, false));
-		Assert.Equal(UP, Get<TileControl>(dropped).direction);
-		chain = Chain(2, 5, Tile(2, 5, UP));
-		Assert.Equal(MATCH_CASE.B, chain.MatchTile(Tile(5, 5, LEFT), CHAIN_POS.LAST, true));
-		Assert.Equal(MATCH_CASE.D, chain.MatchTile(Tile(2, 2, RIGHT), CHAIN_POS.FIRST, true));
+		Assert.Equal(UP, Play.Get<TileControl>(dropped).direction);
+		chain = Chain(2, 5, Play.Tile(2, 5, UP));
+		Assert.Equal(MATCH_CASE.B, chain.MatchTile(Play.Tile(5, 5, LEFT), CHAIN_POS.LAST, true));
+		Assert.Equal(MATCH_CASE.D, chain.MatchTile(Play.Tile(2, 2, RIGHT), CHAIN_POS.FIRST, true));
 	}
 
 	[Fact]
@@ -98,8 +83,8 @@ public class RuleTests
 			(RIGHT, 2, 3, CHAIN_POS.FIRST, LEFT, MATCH_CASE.DOUBLE_DOWN_L_LEFT, -Vector3.right)
 		})
 		{
-			CChain chain = Chain(2, 5, Tile(2, 5, chainDir));
-			Assert.Equal(found, chain.MatchTile(Tile(l, r, dir), end, true));
+			CChain chain = Chain(2, 5, Play.Tile(2, 5, chainDir));
+			Assert.Equal(found, chain.MatchTile(Play.Tile(l, r, dir), end, true));
 			offsets.Clear();
 			board.Set_Indicator_Offset_List(found, offsets, dir);
 			board.Filter_Offset_List(offsets, end, dir, false);
@@ -116,8 +101,8 @@ public class RuleTests
 		foreach ((TILE_DIRECTION dir, int first, int last, int index) in new[] { (UP, 4, 6, 1), (DOWN, 6, 4, 0), (RIGHT, 4, 6, 1), (LEFT, 6, 4, 0) })
 		{
 			CChain chain = Chain(0, 0);
-			chain.AddTile(Tile(4, 4), Vector3.zero, CHAIN_POS.FIRST, true);
-			GameObject tile = Tile(4, 6, dir);
+			chain.AddTile(Play.Tile(4, 4), Vector3.zero, CHAIN_POS.FIRST, true);
+			GameObject tile = Play.Tile(4, 6, dir);
 			chain.AddTile(tile, Vector3.zero, CHAIN_POS.FIRST, false);
 			Assert.Equal((first, last), (chain.initialPip, chain.lastPip));
 			Assert.Same(tile, chain.tileList[index]);
@@ -129,7 +114,7 @@ public class RuleTests
 	{
 		CBoard board = Play.Match();
 		// 1|2 2|5 5|6 in a row along x, 1 open at -x and 6 at +x.
-		Chain(1, 6, Tile(1, 2, RIGHT, -2), Tile(2, 5, RIGHT), Tile(5, 6, RIGHT, 2));
+		Chain(1, 6, Play.Tile(1, 2, RIGHT, -2), Play.Tile(2, 5, RIGHT), Play.Tile(5, 6, RIGHT, 2));
 		// From 5|6: beyond it (touching only the tile it joins), onto 1|2, and flat against the
 		// side of 2|5.
 		List<Vector3> offsets = new List<Vector3> { new Vector3(2, 0, 0), new Vector3(-4, 0, 0), new Vector3(-2, 0, 1) };
@@ -145,13 +130,13 @@ public class RuleTests
 	public void TheOpeningTileIsTheHighestDoubleElseTheHighestTile()
 	{
 		CBoard board = Play.Match();
-		Assert.Equal(new Vector2(5, 5), Pair(board.GetBestTileFrom(new[] { Tile(1, 6), Tile(3, 3), Tile(5, 5), Tile(2, 2) })));
+		Assert.Equal(new Vector2(5, 5), Pair(board.GetBestTileFrom(new[] { Play.Tile(1, 6), Play.Tile(3, 3), Play.Tile(5, 5), Play.Tile(2, 2) })));
 		Assert.Equal(new Vector2(5, 5), board.firstPairOfValues);
-		Assert.Equal(new Vector2(3, 5), Pair(board.GetBestTileFrom(new[] { Tile(1, 6), Tile(3, 5), Tile(2, 4) })));
+		Assert.Equal(new Vector2(3, 5), Pair(board.GetBestTileFrom(new[] { Play.Tile(1, 6), Play.Tile(3, 5), Play.Tile(2, 4) })));
 		CPlayer player = GameManager.Players[0];
-		player.tileObjs = new[] { Tile(0, 0), Tile(1, 5), Tile(4, 4), null };
+		player.tileObjs = new[] { Play.Tile(0, 0), Play.Tile(1, 5), Play.Tile(4, 4), null };
 		Assert.Equal(new Vector2(4, 4), Pair(board.GetInitialTileOf(player)));
-		player.tileObjs = new[] { Tile(2, 3), Tile(1, 6), Tile(0, 4), null };
+		player.tileObjs = new[] { Play.Tile(2, 3), Play.Tile(1, 6), Play.Tile(0, 4), null };
 		Assert.Equal(new Vector2(1, 6), Pair(board.GetInitialTileOf(player)));
 	}
 
@@ -164,16 +149,16 @@ public class RuleTests
 		// Ends 1 and 2 close once every tile with a 1 or a 2 is in the chain.
 		chain.initialPip = 1;
 		chain.lastPip = 2;
-		chain.tileList.AddRange(board.tileObjs.Where(t => (Get<CTile>(t).HasValue(1) || Get<CTile>(t).HasValue(2)) && !Get<CTile>(t).HasValues(2, 4)).ToList());
+		chain.tileList.AddRange(board.tileObjs.Where(t => (Play.Get<CTile>(t).HasValue(1) || Play.Get<CTile>(t).HasValue(2)) && !Play.Get<CTile>(t).HasValues(2, 4)).ToList());
 		Assert.True(board.StackHasTile());
 		chain.tileList.Add(board.GetTileOfValues(new Vector2(2, 4)));
 		Assert.False(board.StackHasTile());
 		// Equal ends (3 and 3) close once no tile with a 3 is left unplaced.
 		chain.initialPip = chain.lastPip = 3;
 		foreach (GameObject t in board.tileObjs)
-			Get<TileControl>(t).fasten = Get<CTile>(t).HasValue(3) && !Get<CTile>(t).HasValues(3, 6);
+			Play.Get<TileControl>(t).fasten = Play.Get<CTile>(t).HasValue(3) && !Play.Get<CTile>(t).HasValues(3, 6);
 		Assert.True(board.StackHasTile());
-		Get<TileControl>(board.GetTileOfValues(new Vector2(3, 6))).fasten = true;
+		Play.Get<TileControl>(board.GetTileOfValues(new Vector2(3, 6))).fasten = true;
 		Assert.False(board.StackHasTile());
 
 		// Closed at the end of the human's turn: 0|1 2|4 (7) beats 5|6 4|4 (19) and scores 19.
@@ -185,6 +170,6 @@ public class RuleTests
 		Assert.Equal(1, GameManager.sPlayerIndex);
 		Assert.Equal(19, GameManager.Players[1].score);
 		Assert.Equal(new[] { 0, 19 }, GUISettingss.scores);
-		Assert.All(GameManager.Players[1].tileObjs, t => Assert.Equal(TILE_FACE.EDGE, Get<TileControl>(t).face));
+		Assert.All(GameManager.Players[1].tileObjs, t => Assert.Equal(TILE_FACE.EDGE, Play.Get<TileControl>(t).face));
 	}
 }

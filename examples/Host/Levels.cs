@@ -11,7 +11,7 @@ public static class Levels
 	/// 75% of it and quarter scale, which shows it at 24 px per unit on the 1280 px high screen:
 	/// the 2-unit rack spacing matches CPlayer.handRect's 48 px per tile.
 	/// </summary>
-	public const float CameraHeight = 46f;
+	const float CameraHeight = 46f;
 
 	public static void Register()
 	{
@@ -264,7 +264,7 @@ public static class Levels
 	/// <summary>
 	/// A blank placeholder asset carrying only its name.
 	/// </summary>
-	public static T Asset<T>(string name) where T : Object, new()
+	static T Asset<T>(string name) where T : Object, new()
 	{
 		T asset = new T();
 		asset.name = name;

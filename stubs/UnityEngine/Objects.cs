@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -243,8 +242,8 @@ namespace UnityEngine
 		}
 	}
 
-	// Instantiate's copy: like the engine's serialization, it copies public (or [SerializeField]) and
-	// not [NonSerialized] fields of scripts, all serialized state of engine components, and deep-copies
+	// Instantiate's copy: like the engine's serialization, it copies public and not [NonSerialized]
+	// fields of scripts, all serialized state of engine components, and deep-copies
 	// [Serializable] classes, arrays and Lists. References into the copied hierarchy are redirected.
 	static class Cloner
 	{
@@ -289,21 +288,13 @@ namespace UnityEngine
 				bool engine = t.Assembly == typeof(Object).Assembly;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || !(engine || f.IsPublic || HasSerializeField(f)))
+					if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || !(engine || f.IsPublic))
 						continue;
 					object v = CopyValue(f.GetValue(source), map);
 					if (v != Skip)
 						f.SetValue(target, v);
 				}
 			}
-		}
-
-		static bool HasSerializeField(FieldInfo f)
-		{
-			foreach (object a in f.GetCustomAttributes(false))
-				if (a.GetType().Name == "SerializeField")
-					return true;
-			return false;
 		}
 
 		static object CopyValue(object v, Dictionary<object, object> map)
@@ -336,8 +327,7 @@ namespace UnityEngine
 			}
 			if (!t.IsDefined(typeof(SerializableAttribute), false) || v is Delegate)
 				return Skip;
-			object copy = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-				? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
+			object copy = Activator.CreateInstance(t, true);
 			CopyFields(v, copy, t, map);
 			return copy;
 		}

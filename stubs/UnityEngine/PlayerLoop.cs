@@ -235,22 +235,15 @@ namespace UnityEngine
 			HasQuit = true;
 		}
 
-		static void DestroyNow(Object o)
+		static void DestroyNow(GameObject g)
 		{
-			GameObject g = o as GameObject;
-			Component c = o as Component;
-			if ((object)g != null)
-			{
-				foreach (Transform child in g.transform.children.ToArray())
-					DestroyNow(child.gameObject);
-				foreach (Component k in g.components)
-					k.destroyed = true;
-				g.transform.Link(null);
-				objects.Remove(g);
-			}
-			else if ((object)c != null && !(c is Transform))
-				c.gameObject.components.Remove(c);
-			o.destroyed = true;
+			foreach (Transform child in g.transform.children.ToArray())
+				DestroyNow(child.gameObject);
+			foreach (Component k in g.components)
+				k.destroyed = true;
+			g.transform.Link(null);
+			objects.Remove(g);
+			g.destroyed = true;
 		}
 
 		// Input for the next frame only, in screen pixels with the origin at the bottom left.
@@ -289,7 +282,7 @@ namespace UnityEngine
 					Vector2 p = At(from[f], to[f], i, steps);
 					t[f] = new Touch
 					{
-						fingerId = f, position = p, deltaPosition = i > 0 && i <= steps ? p - At(from[f], to[f], i - 1, steps) : Vector2.zero,
+						position = p, deltaPosition = i > 0 && i <= steps ? p - At(from[f], to[f], i - 1, steps) : Vector2.zero,
 						phase = i < 0 ? TouchPhase.Began : i > steps ? TouchPhase.Ended : TouchPhase.Moved
 					};
 				}
