@@ -357,6 +357,7 @@ public class CPlayer : MonoBehaviour {
             // The bot opens with the required pair at the board origin. It waits one frame before
             // the placing sound.
             draggedTileObj = GetTileOfValues(board.firstPairOfValues);
+			draggedTileObj.renderer.enabled=true;
 			draggedTileObj.transform.parent=boardTrs;
 			
 			((TileControl)(draggedTileObj.GetComponent(typeof(TileControl)))).ScaleTo(1);

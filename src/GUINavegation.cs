@@ -190,6 +190,13 @@ public class GUINavegation : MonoBehaviour {
 	/// Saves the same state as LoadGame for the case where the app closes without loading a game.
 	/// </summary>
 	public virtual void OnApplicationQuit() {
+		// A match saved under another set, player count or rack count is not resumed: as with the
+		// game button, the next start begins a new one with a score for each player.
+		if(prevSetType != GUISettingss.iSetType || prevNumOfPlayers != GUISettingss.iPlayerCount || prevRackCount != GUISettingss.iRackCount)
+		{
+			GUISettingss.ClearGameState();
+			GUISettingss.scores = new int[GUISettingss.iPlayerCount];
+		}
 		PlayerPrefs.SetInt("SetType", GUISettingss.iSetType);
 		PlayerPrefs.SetInt("RackCount", GUISettingss.iRackCount);
 		PlayerPrefs.SetInt("CWRotation", GUISettingss.isOrderClockwise == true ? 1 : 0);

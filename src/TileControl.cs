@@ -479,16 +479,17 @@ public class TileControl : MonoBehaviour
     }
     
     /// <summary>
-    /// Ignored for the player at sPlayerIndex while that player can't drag.
+    /// Lets the chain go, then is ignored for the player at sPlayerIndex while that player can't
+    /// drag.
     /// </summary>
     public void Release()
     {
+        if (fasten)
+            ChainControl.isToMove = false;
+        
 		if (ownedByPlayer == GameManager.sPlayerIndex)
 			if (!GameManager.Players[ownedByPlayer].canDrag)
 				return;
-        
-        if (fasten)
-            ChainControl.isToMove = false;
         
         if (draggable)
         {

@@ -224,6 +224,22 @@ public class InputTests
 		}
 	}
 
+	/// <summary>
+	/// Seed 1: the computer opens with 6|6, and the human answers with 1|6.
+	/// </summary>
+	[Fact]
+	public void AChainPressedInTheComputersTurnIsLetGo()
+	{
+		CBoard board = Play.Match(null, 1);
+		Assert.True(Play.Until(() => board.Chain.Count == 1, 5));
+		Vector2 tile = Play.ScreenOf(board.Chain.GetFirstTile());
+		PlayerLoop.Drag(tile, tile + new Vector2(60, 40));
+		Assert.False(ChainControl.isToMove);
+		Assert.True(Play.Until(Play.HumanTurn, 10));
+		Play.DoubleTap(Rack(1, 6));
+		Assert.True(Play.Until(() => board.Chain.Count == 2, 5));
+	}
+
 	[Fact]
 	public void HKeyGuideAndFasterRender()
 	{

@@ -282,6 +282,17 @@ public class MatchTests
 		Assert.False(ChainControl.isToMove);
 	}
 
+	/// <summary>
+	/// Seed 1: the computer opens with 6|6.
+	/// </summary>
+	[Fact]
+	public void WithHandsHiddenTheComputersOpeningTileIsShown()
+	{
+		CBoard board = Play.Match(Play.Prefs(("ShowOtherPlayersTiles", 0)), 1);
+		Assert.True(Play.Until(() => board.Chain.Count == 1, 5));
+		Assert.True(board.Chain.GetFirstTile().renderer.enabled);
+	}
+
 	[Fact]
 	public void ABlockedEndRelaysTheChainAndPlayGoesOnFromItsEnds()
 	{

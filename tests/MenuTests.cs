@@ -136,6 +136,20 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void QuittingAfterAChangedPlayerCountStartsANewMatchUnderIt()
+	{
+		string prefs = Play.Prefs();
+		Play.Match(prefs);
+		Open("Settings", "Settings");
+		Play.TapControl("Four");
+		Application.Quit();
+
+		Play.Match(prefs);
+		Assert.Equal(4, GameManager.Players.Length);
+		Assert.Equal(new int[4], GUISettingss.scores);
+	}
+
+	[Fact]
 	public void ExitDialogDisablesTheBarAndCancelsOrQuits()
 	{
 		string prefs = Play.Prefs();
