@@ -11,6 +11,11 @@ public static class Program
 {
 	static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
+	/// <summary>
+	/// Where the touch that `hold` left down lies; every later frame sees it there until `lift`.
+	/// </summary>
+	static Vector2? held;
+
 	public static void Main(string[] args)
 	{
 		Launch(args);
@@ -47,7 +52,8 @@ public static class Program
 		switch (cmd[0])
 		{
 			case "wait":
-				PlayerLoop.Run(Number(cmd, 1));
+				for (float t = 0; t < Number(cmd, 1) - 1e-4f; t += PlayerLoop.FrameTime)
+					Step();
 				break;
 			case "tap":
 				PlayerLoop.Tap(Point(cmd, 1));
@@ -55,9 +61,21 @@ public static class Program
 			case "drag":
 				PlayerLoop.Drag(Point(cmd, 1), Point(cmd, 3));
 				break;
+			case "hold":
+				PlayerLoop.Drag(Point(cmd, 1), Point(cmd, 3), 12, false);
+				held = Point(cmd, 3);
+				break;
+			case "lift" when held != null:
+				PlayerLoop.Touch(new Touch { position = held.Value, phase = TouchPhase.Ended });
+				held = null;
+				PlayerLoop.Step();
+				break;
+			case "pinch":
+				PlayerLoop.Pinch(Point(cmd, 1), Point(cmd, 3), Point(cmd, 5), Point(cmd, 7));
+				break;
 			case "key":
 				PlayerLoop.Key(cmd[1]);
-				PlayerLoop.Step();
+				Step();
 				break;
 			case "screen":
 				PrintScreen();
@@ -71,10 +89,20 @@ public static class Program
 		}
 	}
 
+	/// <summary>
+	/// One frame, in which a held touch stays where it is.
+	/// </summary>
+	static void Step()
+	{
+		if (held != null)
+			PlayerLoop.Touch(new Touch { position = held.Value, phase = TouchPhase.Stationary });
+		PlayerLoop.Step();
+	}
+
 	static void Quit()
 	{
 		Application.Quit();
-		PlayerLoop.Step();
+		Step();
 	}
 
 	static float Number(string[] cmd, int i)
@@ -92,7 +120,8 @@ public static class Program
 
 	/// <summary>
 	/// What the last frame showed: its GUI controls (line breaks in texts written as \n), then
-	/// every enabled renderer whose object lies on screen, with its screen position (top-left).
+	/// each light's shadows and every enabled renderer whose object lies on screen, with its screen
+	/// position (top-left).
 	/// </summary>
 	static void PrintScreen()
 	{
@@ -104,6 +133,9 @@ public static class Program
 			return;
 		foreach (GameObject go in PlayerLoop.SceneObjects)
 		{
+			Light light = (Light)go.GetComponent(typeof(Light));
+			if (light != null)
+				PlayerLoop.Print(string.Format(Inv, "[light] {0} shadows {1}", go.name, light.shadows));
 			Renderer renderer = go.renderer;
 			if (renderer == null || !renderer.enabled)
 				continue;

@@ -8,6 +8,7 @@ namespace UnityEngine
 	{
 		Began,
 		Moved,
+		Stationary,
 		Ended
 	}
 

@@ -259,22 +259,23 @@ namespace UnityEngine
 			Step();
 		}
 
-		public static void Drag(Vector2 from, Vector2 to, int steps = 12)
+		// Without lift the touch is left down at to, with no Ended frame.
+		public static void Drag(Vector2 from, Vector2 to, int steps = 12, bool lift = true)
 		{
-			Gesture(from, to, Vector2.zero, Vector2.zero, steps, 1);
+			Gesture(from, to, Vector2.zero, Vector2.zero, steps, 1, lift);
 		}
 
 		// Finger 0 moves from a1 to a2 and finger 1 from b1 to b2: a Began frame, `steps` Moved
 		// frames, then an Ended frame.
 		public static void Pinch(Vector2 a1, Vector2 a2, Vector2 b1, Vector2 b2, int steps = 12)
 		{
-			Gesture(a1, a2, b1, b2, steps, 2);
+			Gesture(a1, a2, b1, b2, steps, 2, true);
 		}
 
-		static void Gesture(Vector2 a1, Vector2 a2, Vector2 b1, Vector2 b2, int steps, int fingers)
+		static void Gesture(Vector2 a1, Vector2 a2, Vector2 b1, Vector2 b2, int steps, int fingers, bool lift)
 		{
 			Vector2[] from = { a1, b1 }, to = { a2, b2 };
-			for (int i = -1; i <= steps + 1; i++)
+			for (int i = -1; i <= steps + (lift ? 1 : 0); i++)
 			{
 				Touch[] t = new Touch[fingers];
 				for (int f = 0; f < fingers; f++)
