@@ -71,15 +71,6 @@ public class InputTests
 		PlayerLoop.Step();
 	}
 
-	/// <summary>
-	/// Touches down at from and moves to to in quick frames, without lifting.
-	/// </summary>
-	static void Press(Vector2 from, Vector2 to, int steps = 6)
-	{
-		Finger(TouchPhase.Began, from);
-		MoveTo(from, to, steps);
-	}
-
 	static void MoveTo(Vector2 from, Vector2 to, int steps = 6)
 	{
 		for (int i = 1; i <= steps; i++)
@@ -133,7 +124,7 @@ public class InputTests
 		Vector2 end = Play.ScreenOf(board.Chain.GetEndTile());
 
 		// Released far from the chain: back to the rack, still the human's turn.
-		Press(rack, end + new Vector2(-250, 300));
+		PlayerLoop.Drag(rack, end + new Vector2(-250, 300), 6, false);
 		Assert.False(board.indicators.IsShowing());
 		Finger(TouchPhase.Ended, end + new Vector2(-250, 300));
 		PlayerLoop.Run(2);
@@ -142,7 +133,7 @@ public class InputTests
 		Assert.True(Play.HumanTurn());
 
 		Vector3 view = Camera.main.transform.eulerAngles;
-		Press(rack, end + new Vector2(0, -60));
+		PlayerLoop.Drag(rack, end + new Vector2(0, -60), 6, false);
 		Assert.Equal(view, Camera.main.transform.eulerAngles);
 		GameObject indicator = board.indicators.EndChain;
 		Vector2 spot = Play.ScreenOf(indicator);
@@ -182,8 +173,7 @@ public class InputTests
 		GameObject tile = Rack(1, 1), neighbour = Rack(2, 4);
 		Vector2 from = Play.ScreenOf(tile), to = Play.ScreenOf(neighbour);
 		int i = System.Array.IndexOf(Human.tileObjs, tile), j = System.Array.IndexOf(Human.tileObjs, neighbour);
-		Press(from, to, 4);
-		Finger(TouchPhase.Ended, to);
+		PlayerLoop.Drag(from, to, 4);
 		PlayerLoop.Run(2);
 		Assert.Same(neighbour, Human.tileObjs[i]);
 		Assert.Same(tile, Human.tileObjs[j]);
