@@ -164,8 +164,8 @@ public class CBoard : MonoBehaviour
 
 		//set some position, designed already for most possible screen resolutions
 		float XPos = stack.transform.localPosition.z + 10;
-		// These nudges move the stack within its "Players" parent. stackPos keeps the position it
-		// was created at, and IsInsideStackArea tests against that.
+		// These nudges move the stack within its "Players" parent. stackPos then takes the stack's
+		// place in that parent, which IsInsideStackArea tests against.
 		Vector3 localPos = stack.transform.localPosition;
 		localPos.z = XPos;
 		stack.transform.localPosition = localPos;
@@ -178,6 +178,7 @@ public class CBoard : MonoBehaviour
 			localPos.z = XPos;
 			stack.transform.localPosition = localPos;
 		}
+		stackPos = stack.transform.localPosition;
 	}
 	
 	//indicators
@@ -933,7 +934,7 @@ public class CBoard : MonoBehaviour
 		if(IsDoubleIn(tileObjArray))
 			theTile = GetBestTileOf(TILE_TYPE.DOUBLE, tileObjArray, CountDoublesFrom(tileObjArray));
 		else
-			theTile = GetBestTileOf(TILE_TYPE.SINGLE, tileObjArray, tileObjArray.Length);
+			theTile = GetBestTileOf(TILE_TYPE.SINGLE, tileObjArray, System.Array.FindAll(tileObjArray, tileObj => tileObj != null).Length);
 		
 		///set the Pair to paint indicator BIG!
 		this.firstPairOfValues = (theTile.GetComponent(typeof(CTile)) as CTile).valuePair;
@@ -992,10 +993,10 @@ public class CBoard : MonoBehaviour
 			}
 			
 			// With a single candidate, the first qualifying tile is taken without counting. For
-			// SINGLE that is simply the first element.
+			// SINGLE that is simply the first tile.
 			if(t == 1)
 			{
-				if(isDoubleOrTile_i == false) { }
+				if(isDoubleOrTile_i == false || tileObjArray[i] == null) { }
 				else
 				{
 					tileFound = tileObjArray[i];

@@ -105,12 +105,12 @@ public class CChain
 		{
             Rect r = (tileList[i] as GameObject).GetComponent<TileControl>().GetRect();
 			// Overlap is judged only by five probe points: the centre and the four corners moved
-			// by epsilon. A tile that contains none of them does not count.
+			// inward by epsilon. A tile that contains none of them does not count.
 			if ( r.Contains(ptRect.center) || 
-				r.Contains(new Vector2( ptRect.xMin - epsilon, ptRect.yMax - epsilon ) )  || 
-				r.Contains(new Vector2( ptRect.xMin - epsilon, ptRect.yMin + epsilon ) ) ||
-				r.Contains(new Vector2( ptRect.xMax + epsilon, ptRect.yMin + epsilon ) ) ||
-				r.Contains(new Vector2( ptRect.xMax + epsilon, ptRect.yMax - epsilon ) ) ) 
+				r.Contains(new Vector2( ptRect.xMin + epsilon, ptRect.yMax - epsilon ) )  || 
+				r.Contains(new Vector2( ptRect.xMin + epsilon, ptRect.yMin + epsilon ) ) ||
+				r.Contains(new Vector2( ptRect.xMax - epsilon, ptRect.yMin + epsilon ) ) ||
+				r.Contains(new Vector2( ptRect.xMax - epsilon, ptRect.yMax - epsilon ) ) ) 
 			{
 				return false;		
             }

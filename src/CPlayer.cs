@@ -102,7 +102,7 @@ public class CPlayer : MonoBehaviour {
 				((TileControl)tileObjs[i].GetComponent(typeof(TileControl))).MoveTileToLocal(finLocalPos,false);
 			}
 			else {
-				tileObjs[i].transform.position=finLocalPos;
+				tileObjs[i].transform.position=transform.TransformPoint(finLocalPos);
 				// The hit area widens by 48 px per tile around the screen centre. Example: 5 tiles
 				// give x = width/2 - 120, width 240, height 120.
 				handRect=new Rect(Screen.width*0.5f-totalTiles*24,0,totalTiles*48,120);
@@ -577,7 +577,7 @@ public class CPlayer : MonoBehaviour {
 		if(!GUISettingss.suppressBotLog) Debug.Log("$$$ CASE of "+curChain+ " = "+matchCase);
 
 		if(botMatched){
-			int botPos=UnityEngine.Random.Range(0,filteredTileOffsets.Count-1);
+			int botPos=UnityEngine.Random.Range(0,filteredTileOffsets.Count);
 			Vector3 offsetCoordinate=filteredTileOffsets[botPos];
 			draggedTileObj.renderer.enabled=true;
 			draggedTileObj.transform.parent=boardTrs;
@@ -593,6 +593,8 @@ public class CPlayer : MonoBehaviour {
 		else{
 			((TileControl)(draggedTileObj.GetComponent(typeof(TileControl)))).ScaleTo(1);
 			draggedTileObj.transform.localRotation=locRot;
+			// Nothing is left for PlaceBotDraggedTile to place.
+			draggedTileObj=null;
 		}
 	}
 	
@@ -651,6 +653,11 @@ public class CPlayer : MonoBehaviour {
 				if(valCount==1 || (valCount==2 && board.Chain.Count==1)){
 					tileObj.renderer.castShadows=true;
 					MoveBotTile(id, board, tileObj);
+					// With no free spot beside that end the tile goes back to the rack.
+					if(!botMatched){
+						((TileControl)(tileObj.GetComponent(typeof(TileControl)))).Restore2();
+						yield break;
+					}
 					yield return new WaitForSeconds(GameManager.doubleClickWaitTime);//wait some stuff
 					RemovePlacedTile();
 					((TileControl)(tileObj.GetComponent(typeof(TileControl)))).fasten = true;
@@ -727,7 +734,7 @@ public class CPlayer : MonoBehaviour {
 		if(!GUISettingss.suppressBotLog) Debug.Log("$$$ CASE of "+curChain+ " = "+matchCase);
 		
 		if(botMatched){
-			int botPos=UnityEngine.Random.Range(0,filteredTileOffsets.Count-1);
+			int botPos=UnityEngine.Random.Range(0,filteredTileOffsets.Count);
 			Vector3 offsetCoordinate=filteredTileOffsets[botPos];
 			draggedTileObj.renderer.enabled=true;
 			draggedTileObj.transform.parent=boardTrs;

@@ -124,25 +124,25 @@ public class GUIInstructions : MonoBehaviour {
 		else if(platformType == PlatformType.Mobile)
 			howToPlay[5] = "Toque para seleccionar una ficha y arrástrela a la mesa o toque dos veces en la pieza y se colocará de forma automática, si es posible. Deslice el dedo para girar la cámara alrededor de la mesa, y use dos dedos para amplificar o reducir el zoom sobre la mesa.";
 		
-		// Measured at the wrapped width maxwidth - 160 - offset. The heights are computed once, so
-		// later resolution changes are not reflected.
+		// Measured at the label's width maxwidth - 160. The heights are computed once, so later
+		// resolution changes are not reflected.
 		GUIContent content = new GUIContent(translations[0] + howToPlay[0]);
-		textheight[0] = (int) CustomTextBox.CalcHeight(content, maxwidth - 160 - offset);
+		textheight[0] = (int) CustomTextBox.CalcHeight(content, maxwidth - 160);
 
 		GUIContent content2 = new GUIContent(translations[1] + howToPlay[1]);
-		textheight[1] = (int) CustomTextBox.CalcHeight(content2, maxwidth - 160 - offset);
+		textheight[1] = (int) CustomTextBox.CalcHeight(content2, maxwidth - 160);
 
 		GUIContent content3 = new GUIContent(translations[2] + howToPlay[2]);
-		textheight[2] = (int) CustomTextBox.CalcHeight(content3, maxwidth - 160 - offset);
+		textheight[2] = (int) CustomTextBox.CalcHeight(content3, maxwidth - 160);
 
 		GUIContent content4 = new GUIContent(translations[3] + howToPlay[3]);
-		textheight[3] = (int) CustomTextBox.CalcHeight(content4, maxwidth - 160 - offset);
+		textheight[3] = (int) CustomTextBox.CalcHeight(content4, maxwidth - 160);
 
 		GUIContent content5 = new GUIContent(translations[4] + howToPlay[4]);
-		textheight[4] = (int) CustomTextBox.CalcHeight(content5, maxwidth - 160 - offset);
+		textheight[4] = (int) CustomTextBox.CalcHeight(content5, maxwidth - 160);
 
 		GUIContent content6 = new GUIContent(translations[5] + howToPlay[5]);
-		textheight[5] = (int) CustomTextBox.CalcHeight(content6, maxwidth - 160 - offset);
+		textheight[5] = (int) CustomTextBox.CalcHeight(content6, maxwidth - 160);
 	}
 
 	public virtual void OnGUI() {
@@ -198,7 +198,8 @@ public class GUIInstructions : MonoBehaviour {
 													 60,
 													 60), languageSelected - 5, new string[]{""}, 1);
 	
-		// Rebuilt every frame, so a flag click shows the new language on the same pass.
+		// Rebuilt every frame, so a flag click shows the new language on the same pass, from its top.
+		if(instructions != translations[languageSelected] + howToPlay[languageSelected]) textscroll = 0;
 		instructions = translations[languageSelected] + howToPlay[languageSelected];
 		
 		GUI.skin = skinrest;

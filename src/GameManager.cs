@@ -249,7 +249,7 @@ public class GameManager : MonoBehaviour
 	/// <summary>
 	/// On a new game each player draws iRackCount tiles from the stack. On a load the tiles were
 	/// already put into tileObjs by LoadGameState, so only index, owner and shadows are set, over
-	/// the count from CountDoublesOnHand.
+	/// the count from CountTilesOnHand.
 	/// </summary>
 	public virtual void CreatePlayersRacks(bool takeTileFromStack)
 	{
@@ -262,7 +262,7 @@ public class GameManager : MonoBehaviour
 		{
 			if (!takeTileFromStack)
 			{
-				num = Players[i].CountDoublesOnHand();
+				num = Players[i].CountTilesOnHand();
 			}
 			for (int j = 0; j < num; j++)
 			{

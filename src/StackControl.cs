@@ -80,8 +80,8 @@ public class StackControl : MonoBehaviour
 			
 		
         // hasDisplayed makes the renderer switch only when the board indicators change, not every
-        // frame.
-        if (!hasDisplayed)
+        // frame. Nothing is shown before Start has made the indicator.
+        if (!hasDisplayed && indicatorRenderer != null)
             if (board.indicators.IsInitialShowing() || board.indicators.IsEndShowing())
             {
                 hasDisplayed = true;

@@ -176,6 +176,10 @@ public class TileControl : MonoBehaviour
 			myTransform.eulerAngles = _lastRot;
 			if (Mathf.Abs(Vector3.Magnitude(_lastRot - targetRot)) <= Helpers.Utilities.Epsilon)
 			{
+                // A target of 359.8 is stored as 0 once reached, so the next turn starts from 0.
+                if (targetRot.y == 359.8f)
+                    targetRot.y = 0;
+                
                 myTransform.eulerAngles = targetRot;
                 animateRot = false;
 			}

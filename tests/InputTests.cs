@@ -153,6 +153,7 @@ public class InputTests
 		// Seed 8 with racks of three: the computer opens with 3|3 and the human holds no 3.
 		CBoard board = Begin(Play.Prefs(("RackCount", 3)), 8);
 		Assert.False(Human.HasTileToPlace(board));
+		Assert.True(board.IsInsideStackArea(Play.ScreenOf(GameObject.Find("Stack"))));
 		Play.Tap(GameObject.Find("Stack"));
 		Assert.True(Play.Until(() => GameManager.sPlayerIndex != 0, 5));
 		Assert.Equal(4, Human.CountTilesOnHand());

@@ -244,7 +244,7 @@ public class MatchTests
 	[Fact]
 	public void AnEmptiedHandWinsTheOtherPipsAndYesOrNoFollows()
 	{
-		Play.Match(Play.Prefs(("RackCount", 3), ("Difficulty", 1)), 5);
+		Play.Match(Play.Prefs(("RackCount", 3), ("Difficulty", 1)), 4);
 		int[] totals = new int[2];
 		foreach (string answer in new[] { "Yes", "No" })
 		{

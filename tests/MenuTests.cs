@@ -200,7 +200,7 @@ public class MenuTests
 		for (int i = 0; i < 4; i++)
 			PlayerLoop.Drag(new Vector2(900, 100), new Vector2(900, 600));
 		// Stops where the text's end meets the bottom of its area (80 above the reserved 50).
-		float height = new GUIStyle().CalcHeight(new GUIContent(GUI.Controls.Last().text), 700 - 160 - 50);
+		float height = new GUIStyle().CalcHeight(new GUIContent(GUI.Controls.Last().text), 700 - 160);
 		Assert.Equal(top - (height - (525 - 160 - 50)) * scale, GUI.Controls.Last().rect.y, 1);
 		PlayerLoop.Drag(new Vector2(900, 650), new Vector2(900, 50));
 		Assert.Equal(top, GUI.Controls.Last().rect.y, 1);

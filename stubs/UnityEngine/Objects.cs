@@ -217,7 +217,7 @@ namespace UnityEngine
 
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
-		internal Vector3 TransformPoint(Vector3 p)
+		public Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 v = localPos + localRot * Vector3.Scale(scale, p);
 			return parentTr == null ? v : parentTr.TransformPoint(v);
