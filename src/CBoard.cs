@@ -30,7 +30,7 @@ public class CBoard : MonoBehaviour
 	private Vector3 tileSize =	Vector3.zero;
 	private GameObject stack;
 	private Vector3 stackPos = Vector3.zero;
-	private CHAIN_POS cntChainPos = CHAIN_POS.INITIAL; //CurrentChainPosition
+	private CHAIN_POS cntChainPos = CHAIN_POS.FIRST; //CurrentChainPosition
 	private TILE_DIRECTION cntTileDirection;
 	private TILE_DIRECTION initDirection;
 	private TILE_DIRECTION endDirection;
@@ -201,13 +201,13 @@ public class CBoard : MonoBehaviour
 		{
 			indicatorPos = new Vector3(tileObj.transform.position.x, 0, tileObj.transform.position.z); //to not use real y of tile, use 0
 		}
-		else if(cntChainPos == CHAIN_POS.INITIAL)
+		else if(cntChainPos == CHAIN_POS.FIRST)
 		{
 			// The tile is flipped to the direction recorded when the indicator for this end was
 			// shown.
 			indicatorPos = indicators.InitialChain.transform.position;
 			(tileObj.GetComponent(typeof(TileControl)) as TileControl).FlipTile( initDirection);
-		} else if(cntChainPos == CHAIN_POS.END)
+		} else if(cntChainPos == CHAIN_POS.LAST)
 		{
 			indicatorPos = indicators.EndChain.transform.position;
 			(tileObj.GetComponent(typeof(TileControl)) as TileControl).FlipTile( endDirection);
@@ -263,20 +263,20 @@ public class CBoard : MonoBehaviour
 				if(Chain.GetFirstTile().transform == Chain.GetEndTile().transform) 
 				{
 					//for single domino
-					thisC.Analyse_TileObj_At_Pos(tileObj, CHAIN_POS.INITIAL);
+					thisC.Analyse_TileObj_At_Pos(tileObj, CHAIN_POS.FIRST);
 					// For a single-tile chain both ends are tried. The END call runs second and,
 					// when it finds an offset, hides the initial indicator, so END wins when both
 					// ends fit.
-					thisC.Analyse_TileObj_At_Pos(tileObj, CHAIN_POS.END);
+					thisC.Analyse_TileObj_At_Pos(tileObj, CHAIN_POS.LAST);
 				}
 				else if(Vector3.Distance(Chain.GetFirstTile().transform.position, tileObj.transform.position) <= Vector3.Distance(Chain.GetEndTile().transform.position, tileObj.transform.position))
 				{
 					// Ties in distance go to the initial end.
-					thisC.Analyse_TileObj_At_Pos(tileObj, CHAIN_POS.INITIAL);
+					thisC.Analyse_TileObj_At_Pos(tileObj, CHAIN_POS.FIRST);
 				}
 				else
 				{
-					thisC.Analyse_TileObj_At_Pos(tileObj, CHAIN_POS.END);
+					thisC.Analyse_TileObj_At_Pos(tileObj, CHAIN_POS.LAST);
 				}
 			} 
 			else 
@@ -308,7 +308,7 @@ public class CBoard : MonoBehaviour
 			indicators.SetDirection(cntTileDirection, POS);
 			
 			////INITIAL POS case
-			if(POS == CHAIN_POS.INITIAL)
+			if(POS == CHAIN_POS.FIRST)
 			{
 				chainTilePos = Chain.GetFirstTile().transform.position;
 				indicators.MoveInitialAt(chainTilePos + offsetPos);
@@ -365,7 +365,7 @@ public class CBoard : MonoBehaviour
 		Vector3 offsetChoosen = Vector3.zero;
 		
 		//get tile pos on chain
-		Vector3 chainTilePos = (POS == CHAIN_POS.INITIAL)?
+		Vector3 chainTilePos = (POS == CHAIN_POS.FIRST)?
 									Chain.GetFirstTile().transform.position :
 									Chain.GetEndTile().transform.position;
 									
@@ -392,10 +392,10 @@ public class CBoard : MonoBehaviour
 		// isInvalid[0] tracks the initial end and isInvalid[1] the end. Tile_Match_Cnt_Area
 		// refuses every match only while both are flagged, so one end with no match does not block
 		// the other.
-		int index = (POS == CHAIN_POS.INITIAL)? 0 : 1; //just to turn off invalid chances
+		int index = (POS == CHAIN_POS.FIRST)? 0 : 1; //just to turn off invalid chances
 		isInvalid[index] = false;
 		
-		if(m_case == MATCH_CASE.NO_MATCH)
+		if(m_case == MATCH_CASE.NONE)
 		{
 			isInvalid[index] = true;
 			return Vector3.zero;
@@ -460,12 +460,12 @@ public class CBoard : MonoBehaviour
 			// tests them in the order added and keeps the first hit. A shift of x/2 + z/2 is the
 			// sum of two half-sizes: with x 2 and z 1 it is 1.5, so a rect of half-extent x/2 and
 			// one of half-extent z/2 on that axis just touch.
-			if(dir == TILE_DIRECTION.S || dir == TILE_DIRECTION.N)
+			if(dir == TILE_DIRECTION.DOWN || dir == TILE_DIRECTION.UP)
 			{
 				//go side
 				offsetList.Add(new Vector3(0, 0, tileSize.z));	
 			}
-			if(dir == TILE_DIRECTION.W) 
+			if(dir == TILE_DIRECTION.LEFT) 
 			{
 				//go on chain top left
 				offsetList.Add(new Vector3(-(tileSize.x/2 + tileSize.z/2), 0, tileSize.x/2));
@@ -474,7 +474,7 @@ public class CBoard : MonoBehaviour
 				offsetList.Add(new Vector3(-(tileSize.x/2), 0, tileSize.z/2 + tileSize.x/2));
 			}
 			
-			if(dir == TILE_DIRECTION.E) 
+			if(dir == TILE_DIRECTION.RIGHT) 
 			{
 				//go on chain top right
 				offsetList.Add(new Vector3(tileSize.x/2 + tileSize.z/2, 0, tileSize.x/2));
@@ -486,13 +486,13 @@ public class CBoard : MonoBehaviour
 		else if(m_case == MATCH_CASE.EQUAL_L_DOWN_UP)
 		{
 			
-			if(dir == TILE_DIRECTION.S || dir == TILE_DIRECTION.N )
+			if(dir == TILE_DIRECTION.DOWN || dir == TILE_DIRECTION.UP )
 			{
 				//go side
 				offsetList.Add(new Vector3(0, 0, tileSize.z));			
 			}
 			
-			if(dir == TILE_DIRECTION.W) 
+			if(dir == TILE_DIRECTION.LEFT) 
 			{
 				//go on chain top right
 				offsetList.Add(new Vector3(tileSize.x/2 + tileSize.z/2, 0, tileSize.x/2));
@@ -501,7 +501,7 @@ public class CBoard : MonoBehaviour
 				offsetList.Add(new Vector3(tileSize.x/2, 0, tileSize.z/2 + tileSize.x/2));
 			}
 			
-			if(dir == TILE_DIRECTION.E) 
+			if(dir == TILE_DIRECTION.RIGHT) 
 			{
 				//go on chain top left
 				offsetList.Add(new Vector3(-(tileSize.x/2 + tileSize.z/2), 0, tileSize.x/2));
@@ -515,13 +515,13 @@ public class CBoard : MonoBehaviour
 		/////EQUAL LEFT CASES
 		else if(m_case == MATCH_CASE.EQUAL_R_LEFT_RIGHT)
 		{
-			if(dir == TILE_DIRECTION.S || dir == TILE_DIRECTION.N)
+			if(dir == TILE_DIRECTION.DOWN || dir == TILE_DIRECTION.UP)
 			{
 				//go side
 				offsetList.Add(new Vector3(0, 0, -tileSize.z));			
 			}
 			
-			if(dir == TILE_DIRECTION.W) 
+			if(dir == TILE_DIRECTION.LEFT) 
 			{
 				//go on chain top left
 				offsetList.Add(new Vector3(-(tileSize.x/2 + tileSize.z/2), 0, -(tileSize.x/2)));
@@ -530,7 +530,7 @@ public class CBoard : MonoBehaviour
 				offsetList.Add(new Vector3(-(tileSize.x/2), 0, -(tileSize.z/2 + tileSize.x/2)));
 			}
 			
-			if(dir == TILE_DIRECTION.E) 
+			if(dir == TILE_DIRECTION.RIGHT) 
 			{
 				//go on chain top right
 				offsetList.Add(new Vector3(tileSize.x/2 + tileSize.z/2, 0, -(tileSize.x/2)));
@@ -542,13 +542,13 @@ public class CBoard : MonoBehaviour
 		}
 		else if(m_case == MATCH_CASE.EQUAL_L_LEFT_RIGHT)
 		{
-			if(dir == TILE_DIRECTION.S || dir == TILE_DIRECTION.N)
+			if(dir == TILE_DIRECTION.DOWN || dir == TILE_DIRECTION.UP)
 			{
 				//go side
 				offsetList.Add(new Vector3(0, 0, -tileSize.z));			
 			}
 			
-			if(dir == TILE_DIRECTION.W) 
+			if(dir == TILE_DIRECTION.LEFT) 
 			{
 				//go on chain top right
 				offsetList.Add(new Vector3(tileSize.x/2 + tileSize.z/2, 0, -(tileSize.x/2)));
@@ -557,7 +557,7 @@ public class CBoard : MonoBehaviour
 				offsetList.Add(new Vector3(tileSize.x/2, 0, -(tileSize.z/2 + tileSize.x/2)));
 			}
 			
-			if(dir == TILE_DIRECTION.E) 
+			if(dir == TILE_DIRECTION.RIGHT) 
 			{
 				//go on chain top left
 				offsetList.Add(new Vector3(-(tileSize.x/2 + tileSize.z/2), 0, -(tileSize.x/2)));
@@ -576,7 +576,7 @@ public class CBoard : MonoBehaviour
 		else if(m_case == MATCH_CASE.DOUBLE_DOWN_R_UP)
 		{
 			
-			if(dir == TILE_DIRECTION.N)
+			if(dir == TILE_DIRECTION.UP)
 			{
 				//go on chain top left
 				offsetList.Add(new Vector3(tileSize.x/2, 0, -(tileSize.x/2 + tileSize.z/2)));
@@ -584,7 +584,7 @@ public class CBoard : MonoBehaviour
 				//go on the top
 				offsetList.Add(new Vector3(tileSize.z/2 + tileSize.x/2, 0, -(tileSize.x/2)));
 			}
-			if(dir == TILE_DIRECTION.S)
+			if(dir == TILE_DIRECTION.DOWN)
 			{
 				//go on chain top right
 				offsetList.Add(new Vector3(tileSize.x/2, 0, tileSize.x/2 + tileSize.z/2));
@@ -593,7 +593,7 @@ public class CBoard : MonoBehaviour
 				offsetList.Add(new Vector3(tileSize.z/2 + tileSize.x/2, 0, tileSize.x/2));
 			}
 			
-			if(dir == TILE_DIRECTION.W || dir == TILE_DIRECTION.E) 
+			if(dir == TILE_DIRECTION.LEFT || dir == TILE_DIRECTION.RIGHT) 
 			{
 				//go side
 				offsetList.Add(new Vector3(tileSize.z, 0, 0));		
@@ -601,7 +601,7 @@ public class CBoard : MonoBehaviour
 		}
 		else if(m_case == MATCH_CASE.DOUBLE_DOWN_L_UP)
 		{
-			if(dir == TILE_DIRECTION.N)
+			if(dir == TILE_DIRECTION.UP)
 			{
 				//go on chain top right
 				offsetList.Add(new Vector3(tileSize.x/2, 0, (tileSize.x/2 + tileSize.z/2)));
@@ -609,7 +609,7 @@ public class CBoard : MonoBehaviour
 				//go on the top
 				offsetList.Add(new Vector3(tileSize.z/2 + tileSize.x/2, 0, tileSize.x/2));
 			}
-			if(dir == TILE_DIRECTION.S)
+			if(dir == TILE_DIRECTION.DOWN)
 			{
 				//go on chain top left
 				offsetList.Add(new Vector3(tileSize.x/2, 0, -(tileSize.x/2 + tileSize.z/2)));
@@ -617,7 +617,7 @@ public class CBoard : MonoBehaviour
 				//go on the top
 				offsetList.Add(new Vector3(tileSize.z/2 + tileSize.x/2, 0, -(tileSize.x/2)));
 			}
-			if(dir == TILE_DIRECTION.W || dir == TILE_DIRECTION.E) 
+			if(dir == TILE_DIRECTION.LEFT || dir == TILE_DIRECTION.RIGHT) 
 			{
 				//go side
 				offsetList.Add(new Vector3(tileSize.z, 0, 0));		
@@ -627,7 +627,7 @@ public class CBoard : MonoBehaviour
 		
 		else if(m_case == MATCH_CASE.DOUBLE_DOWN_R_LEFT)
 		{
-			if(dir ==  TILE_DIRECTION.N)
+			if(dir ==  TILE_DIRECTION.UP)
 			{
 				//go on chain top leftChain
 				offsetList.Add(new Vector3(-(tileSize.x/2), 0, -(tileSize.x/2 + tileSize.z/2)));
@@ -635,7 +635,7 @@ public class CBoard : MonoBehaviour
 				//go on the top
 				offsetList.Add(new Vector3(-(tileSize.z/2 + tileSize.x/2), 0, -(tileSize.x/2)));
 			}
-			if(dir == TILE_DIRECTION.S)
+			if(dir == TILE_DIRECTION.DOWN)
 			{
 				//go on chain top right
 				offsetList.Add(new Vector3(-(tileSize.x/2), 0, tileSize.x/2 + tileSize.z/2));
@@ -643,7 +643,7 @@ public class CBoard : MonoBehaviour
 				//go on the top
 				offsetList.Add(new Vector3(-(tileSize.z/2 + tileSize.x/2), 0, tileSize.x/2));
 			}
-			if(dir == TILE_DIRECTION.W || dir == TILE_DIRECTION.E) 
+			if(dir == TILE_DIRECTION.LEFT || dir == TILE_DIRECTION.RIGHT) 
 			{
 				//go side
 				offsetList.Add(new Vector3(-tileSize.z, 0, 0));		
@@ -653,7 +653,7 @@ public class CBoard : MonoBehaviour
 	
 		else if(m_case == MATCH_CASE.DOUBLE_DOWN_L_LEFT)
 		{
-			if(dir == TILE_DIRECTION.N)
+			if(dir == TILE_DIRECTION.UP)
 			{
 				//go on chain top left
 				offsetList.Add(new Vector3(-(tileSize.x/2), 0, tileSize.x/2 + tileSize.z/2));
@@ -661,7 +661,7 @@ public class CBoard : MonoBehaviour
 				//go on the top
 				offsetList.Add(new Vector3(-(tileSize.z/2 + tileSize.x/2), 0, tileSize.x/2));
 			}
-			if(dir == TILE_DIRECTION.S)
+			if(dir == TILE_DIRECTION.DOWN)
 			{
 				//go on chain top right
 				offsetList.Add(new Vector3(-(tileSize.x/2), 0, -(tileSize.x/2 + tileSize.z/2)));
@@ -669,7 +669,7 @@ public class CBoard : MonoBehaviour
 				//go on the top
 				offsetList.Add(new Vector3(-(tileSize.z/2 + tileSize.x/2), 0, -(tileSize.x/2)));
 			}
-			if(dir == TILE_DIRECTION.W || dir == TILE_DIRECTION.E) 
+			if(dir == TILE_DIRECTION.LEFT || dir == TILE_DIRECTION.RIGHT) 
 			{
 				//go side chain
 				offsetList.Add(new Vector3(-tileSize.z, 0, 0));		
@@ -683,8 +683,8 @@ public class CBoard : MonoBehaviour
 		Vector3 chainTilePos = Vector3.zero; //pos ofleft or right tile
 		
 		////////get tile pos on chain
-		if(POS == CHAIN_POS.INITIAL) chainTilePos = Chain.GetFirstTile().transform.position;
-		else if(POS == CHAIN_POS.END) chainTilePos = Chain.GetEndTile().transform.position;
+		if(POS == CHAIN_POS.FIRST) chainTilePos = Chain.GetFirstTile().transform.position;
+		else if(POS == CHAIN_POS.LAST) chainTilePos = Chain.GetEndTile().transform.position;
 		////////get the indicator pos
 		Vector3 indicatorPos = Vector3.zero;
 		Rect inicatorRect = new Rect();
@@ -757,8 +757,8 @@ public class CBoard : MonoBehaviour
 		Rect rect = new Rect();
 
 		if(isFirstTurn) rect = indicators.GetFirstRect();
-		else if(cntChainPos == CHAIN_POS.INITIAL) rect = indicators.GetInitialRect();
-		else if(cntChainPos ==  CHAIN_POS.END) rect = indicators.GetEndRect();
+		else if(cntChainPos == CHAIN_POS.FIRST) rect = indicators.GetInitialRect();
+		else if(cntChainPos ==  CHAIN_POS.LAST) rect = indicators.GetEndRect();
 		
 		// Away from the first turn the rect chosen above is not consulted. The answer is whether
 		// an indicator is showing, and only while the tile is below 5.5 in y.

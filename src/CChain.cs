@@ -1023,9 +1023,9 @@ public class CChain
 			return MATCH_CASE.NONE;
 		}
 		// Against a double end, the new tile lies across it. A vertical double compares x: a drop
-		// at or left of the double gives C, a drop to the right gives A. A horizontal double
-		// compares z: at or below gives D, above gives B. Whether tileComp.row equals the open pip
-		// picks which way round the tile lies.
+		// at or left of the double gives L_SAMEAS_CHAINL, a drop to the right R_SAMEAS_CHAINR. A
+		// horizontal double compares z: at or below gives L_SAMEAS_CHAINR, above R_SAMEAS_CHAINL.
+		// Whether tileComp.row equals the open pip picks which way round the tile lies.
 		if (chainTileComp.IsDouble()) 
 		{
 			if (chainTileControl.direction == TILE_DIRECTION.UP || chainTileControl.direction == TILE_DIRECTION.DOWN) 
@@ -1035,18 +1035,18 @@ public class CChain
 					if (tileComp.row == pipValue) 
 					{
 						tileControl.FlipTileTo(TILE_DIRECTION.RIGHT); 
-						return MATCH_CASE.C;
+						return MATCH_CASE.L_SAMEAS_CHAINL;
 					}
 					tileControl.FlipTileTo(TILE_DIRECTION.LEFT); 
-					return MATCH_CASE.C;
+					return MATCH_CASE.L_SAMEAS_CHAINL;
 				}
 				if (tileComp.row == pipValue) 
 				{
 					tileControl.FlipTileTo(TILE_DIRECTION.LEFT); 
-					return MATCH_CASE.A;
+					return MATCH_CASE.R_SAMEAS_CHAINR;
 				}
 				tileControl.FlipTileTo(TILE_DIRECTION.RIGHT); 
-				return MATCH_CASE.A;
+				return MATCH_CASE.R_SAMEAS_CHAINR;
 			}
 			if (chainTileControl.direction == TILE_DIRECTION.RIGHT || chainTileControl.direction == TILE_DIRECTION.LEFT) 
 			{
@@ -1055,18 +1055,18 @@ public class CChain
 					if (tileComp.row == pipValue) 
 					{
 						tileControl.FlipTileTo(TILE_DIRECTION.UP); 
-						return MATCH_CASE.D;
+						return MATCH_CASE.L_SAMEAS_CHAINR;
 					}
 					tileControl.FlipTileTo(TILE_DIRECTION.DOWN); 
-					return MATCH_CASE.D;
+					return MATCH_CASE.L_SAMEAS_CHAINR;
 				}
 				if (tileComp.row == pipValue) 
 				{
 					tileControl.FlipTileTo(TILE_DIRECTION.DOWN); 
-					return MATCH_CASE.B;
+					return MATCH_CASE.R_SAMEAS_CHAINL;
 				}
 				tileControl.FlipTileTo(TILE_DIRECTION.UP); 
-				return MATCH_CASE.B;
+				return MATCH_CASE.R_SAMEAS_CHAINL;
 			} 
 		}
 		else if (tileComp.IsDouble()) 
@@ -1074,22 +1074,22 @@ public class CChain
 			if (chainTileControl.direction == TILE_DIRECTION.RIGHT && chainTileComp.valueR == pipValue || chainTileControl.direction == TILE_DIRECTION.LEFT && chainTileComp.valueL == pipValue) 
 			{
 				tileControl.FlipTileTo(TILE_DIRECTION.UP); 
-				return MATCH_CASE.A;
+				return MATCH_CASE.R_SAMEAS_CHAINR;
 			}
 			if (chainTileControl.direction == TILE_DIRECTION.RIGHT && chainTileComp.valueL == pipValue || chainTileControl.direction == TILE_DIRECTION.LEFT && chainTileComp.valueR == pipValue) 
 			{
 				tileControl.FlipTileTo(TILE_DIRECTION.UP); 
-				return MATCH_CASE.C;
+				return MATCH_CASE.L_SAMEAS_CHAINL;
 			}
 			if (chainTileControl.direction == TILE_DIRECTION.UP && chainTileComp.valueR == pipValue || chainTileControl.direction == TILE_DIRECTION.DOWN && chainTileComp.valueL == pipValue) 
 			{
 				tileControl.FlipTileTo(TILE_DIRECTION.LEFT); 
-				return MATCH_CASE.B;
+				return MATCH_CASE.R_SAMEAS_CHAINL;
 			}
 			if (chainTileControl.direction == TILE_DIRECTION.UP && chainTileComp.valueL == pipValue || chainTileControl.direction == TILE_DIRECTION.DOWN && chainTileComp.valueR == pipValue) 
 			{
 				tileControl.FlipTileTo(TILE_DIRECTION.LEFT); 
-				return MATCH_CASE.D;
+				return MATCH_CASE.L_SAMEAS_CHAINR;
 			}
 		}
 		else if (chainTileControl.direction == TILE_DIRECTION.UP) 
@@ -1118,30 +1118,30 @@ public class CChain
 			{
 				if (tileComp.row != pipValue && tileControl.direction != TILE_DIRECTION.DOWN) 
 				{
-					return MATCH_CASE.MODIFIED_5;
+					return MATCH_CASE.EQUAL_R_DOWN_UP;
 				}
 				if (tileComp.row == pipValue && tileControl.direction != TILE_DIRECTION.UP) 
 				{
 					if (tileControl.direction == TILE_DIRECTION.DOWN) 
 					{
-						return MATCH_CASE.MODIFIED_5;
+						return MATCH_CASE.EQUAL_R_DOWN_UP;
 					}
-					return MATCH_CASE.MODIFIED_1;
+					return MATCH_CASE.EQUAL_L_DOWN_UP;
 				}
 			}
 			if (chainTileComp.valueL == pipValue) 
 			{
 				if (tileComp.row != pipValue && tileControl.direction != TILE_DIRECTION.UP) 
 				{
-					return MATCH_CASE.MODIFIED_6;
+					return MATCH_CASE.EQUAL_R_LEFT_RIGHT;
 				}
 				if (tileComp.row == pipValue && tileControl.direction != TILE_DIRECTION.DOWN) 
 				{
 					if (tileControl.direction == TILE_DIRECTION.UP) 
 					{
-						return MATCH_CASE.MODIFIED_6;
+						return MATCH_CASE.EQUAL_R_LEFT_RIGHT;
 					}
-					return MATCH_CASE.MODIFIED_2;
+					return MATCH_CASE.EQUAL_L_LEFT_RIGHT;
 				}
 			}
 		}
@@ -1167,30 +1167,30 @@ public class CChain
 			{
 				if (tileComp.row != pipValue && tileControl.direction != TILE_DIRECTION.UP) 
 				{
-					return MATCH_CASE.MODIFIED_6;
+					return MATCH_CASE.EQUAL_R_LEFT_RIGHT;
 				}
 				if (tileComp.row == pipValue && tileControl.direction != TILE_DIRECTION.DOWN) 
 				{
 					if (tileControl.direction == TILE_DIRECTION.UP) 
 					{
-						return MATCH_CASE.MODIFIED_6;
+						return MATCH_CASE.EQUAL_R_LEFT_RIGHT;
 					}
-					return MATCH_CASE.MODIFIED_2;
+					return MATCH_CASE.EQUAL_L_LEFT_RIGHT;
 				}
 			}
 			if (chainTileComp.valueL == pipValue) 
 			{
 				if (tileComp.row != pipValue && tileControl.direction != TILE_DIRECTION.DOWN) 
 				{
-					return MATCH_CASE.MODIFIED_5;
+					return MATCH_CASE.EQUAL_R_DOWN_UP;
 				}
 				if (tileComp.row == pipValue && tileControl.direction != TILE_DIRECTION.UP) 
 				{
 					if (tileControl.direction == TILE_DIRECTION.DOWN) 
 					{
-						return MATCH_CASE.MODIFIED_5;
+						return MATCH_CASE.EQUAL_R_DOWN_UP;
 					}
-					return MATCH_CASE.MODIFIED_1;
+					return MATCH_CASE.EQUAL_L_DOWN_UP;
 				}
 			}
 		}
@@ -1216,30 +1216,30 @@ public class CChain
 			{
 				if (tileComp.row != pipValue && tileControl.direction != TILE_DIRECTION.LEFT) 
 				{
-					return MATCH_CASE.MODIFIED_7;
+					return MATCH_CASE.DOUBLE_DOWN_L_UP;
 				}
 				if (tileComp.row == pipValue && tileControl.direction != TILE_DIRECTION.RIGHT) 
 				{
 					if (tileControl.direction == TILE_DIRECTION.LEFT) 
 					{
-						return MATCH_CASE.MODIFIED_7;
+						return MATCH_CASE.DOUBLE_DOWN_L_UP;
 					}
-					return MATCH_CASE.MODIFIED_3;
+					return MATCH_CASE.DOUBLE_DOWN_R_UP;
 				}
 			}
 			if (chainTileComp.valueL == pipValue) 
 			{
 				if (tileComp.row != pipValue && tileControl.direction != TILE_DIRECTION.RIGHT) 
 				{
-					return MATCH_CASE.MODIFIED_8;
+					return MATCH_CASE.DOUBLE_DOWN_L_LEFT;
 				}
 				if (tileComp.row == pipValue && tileControl.direction != TILE_DIRECTION.LEFT) 
 				{
 					if (tileControl.direction == TILE_DIRECTION.RIGHT) 
 					{
-						return MATCH_CASE.MODIFIED_8;
+						return MATCH_CASE.DOUBLE_DOWN_L_LEFT;
 					}
-					return MATCH_CASE.MODIFIED_4;
+					return MATCH_CASE.DOUBLE_DOWN_R_LEFT;
 				}
 			}
 		}
@@ -1265,30 +1265,30 @@ public class CChain
 			{
 				if (tileComp.row != pipValue && tileControl.direction != TILE_DIRECTION.RIGHT) 
 				{
-					return MATCH_CASE.MODIFIED_8;
+					return MATCH_CASE.DOUBLE_DOWN_L_LEFT;
 				}
 				if (tileComp.row == pipValue && tileControl.direction != TILE_DIRECTION.LEFT) 
 				{
 					if (tileControl.direction == TILE_DIRECTION.RIGHT) 
 					{
-						return MATCH_CASE.MODIFIED_8;
+						return MATCH_CASE.DOUBLE_DOWN_L_LEFT;
 					}
-					return MATCH_CASE.MODIFIED_4;
+					return MATCH_CASE.DOUBLE_DOWN_R_LEFT;
 				}
 			}
 			if (chainTileComp.valueL == pipValue) 
 			{
 				if (tileComp.row != pipValue && tileControl.direction != TILE_DIRECTION.LEFT) 
 				{
-					return MATCH_CASE.MODIFIED_7;
+					return MATCH_CASE.DOUBLE_DOWN_L_UP;
 				}
 				if (tileComp.row == pipValue && tileControl.direction != TILE_DIRECTION.RIGHT) 
 				{
 					if (tileControl.direction == TILE_DIRECTION.LEFT) 
 					{
-						return MATCH_CASE.MODIFIED_7;
+						return MATCH_CASE.DOUBLE_DOWN_L_UP;
 					}
-					return MATCH_CASE.MODIFIED_3;
+					return MATCH_CASE.DOUBLE_DOWN_R_UP;
 				}
 			}
 		}
@@ -1312,11 +1312,11 @@ public class CChain
 			{
 				if (tileControl.direction == TILE_DIRECTION.LEFT && tileComp.row == pipValue || tileControl.direction == TILE_DIRECTION.RIGHT && tileComp.row != pipValue) 
 				{
-					return MATCH_CASE.A;
+					return MATCH_CASE.R_SAMEAS_CHAINR;
 				}
 				if (tileControl.direction == TILE_DIRECTION.RIGHT && tileComp.row == pipValue || tileControl.direction == TILE_DIRECTION.LEFT && tileComp.row != pipValue) 
 				{
-					return MATCH_CASE.C;
+					return MATCH_CASE.L_SAMEAS_CHAINL;
 				}
 				return MATCH_CASE.NONE;
 			}
@@ -1324,11 +1324,11 @@ public class CChain
 			{
 				if (tileControl.direction == TILE_DIRECTION.DOWN && tileComp.row == pipValue || tileControl.direction == TILE_DIRECTION.UP && tileComp.row != pipValue) 
 				{
-					return MATCH_CASE.B;
+					return MATCH_CASE.R_SAMEAS_CHAINL;
 				}
 				if (tileControl.direction == TILE_DIRECTION.UP && tileComp.row == pipValue || tileControl.direction == TILE_DIRECTION.DOWN && tileComp.row != pipValue) 
 				{
-					return MATCH_CASE.D;
+					return MATCH_CASE.L_SAMEAS_CHAINR;
 				}
 				return MATCH_CASE.NONE;
 			}
@@ -1339,22 +1339,22 @@ public class CChain
 			{
 				if (chainTileControl.direction == TILE_DIRECTION.RIGHT && chainTileComp.valueR == pipValue || chainTileControl.direction == TILE_DIRECTION.LEFT && chainTileComp.valueL == pipValue) 
 				{
-					return MATCH_CASE.A;
+					return MATCH_CASE.R_SAMEAS_CHAINR;
 				}
 				if (chainTileControl.direction == TILE_DIRECTION.RIGHT && chainTileComp.valueL == pipValue || chainTileControl.direction == TILE_DIRECTION.LEFT && chainTileComp.valueR == pipValue) 
 				{
-					return MATCH_CASE.C;
+					return MATCH_CASE.L_SAMEAS_CHAINL;
 				}
 			}
 			if (tileControl.direction == TILE_DIRECTION.RIGHT || tileControl.direction == TILE_DIRECTION.LEFT) 
 			{
 				if (chainTileControl.direction == TILE_DIRECTION.UP && chainTileComp.valueR == pipValue || chainTileControl.direction == TILE_DIRECTION.DOWN && chainTileComp.valueL == pipValue) 
 				{
-					return MATCH_CASE.B;
+					return MATCH_CASE.R_SAMEAS_CHAINL;
 				}
 				if (chainTileControl.direction == TILE_DIRECTION.UP && chainTileComp.valueL == pipValue || chainTileControl.direction == TILE_DIRECTION.DOWN && tileComp.valueR == pipValue) 
 				{
-					return MATCH_CASE.D;
+					return MATCH_CASE.L_SAMEAS_CHAINR;
 				}
 			}
 		}
@@ -1364,30 +1364,30 @@ public class CChain
 			{
 				if (tileComp.row != pipValue && tileControl.direction != TILE_DIRECTION.DOWN) 
 				{
-					return MATCH_CASE.MODIFIED_5;
+					return MATCH_CASE.EQUAL_R_DOWN_UP;
 				}
 				if (tileComp.row == pipValue && tileControl.direction != TILE_DIRECTION.UP) 
 				{
 					if (tileControl.direction == TILE_DIRECTION.DOWN) 
 					{
-						return MATCH_CASE.MODIFIED_5;
+						return MATCH_CASE.EQUAL_R_DOWN_UP;
 					}
-					return MATCH_CASE.MODIFIED_1;
+					return MATCH_CASE.EQUAL_L_DOWN_UP;
 				}
 			}
 			if (chainTileComp.valueL == pipValue) 
 			{
 				if (tileComp.row != pipValue && tileControl.direction != TILE_DIRECTION.UP) 
 				{
-					return MATCH_CASE.MODIFIED_6;
+					return MATCH_CASE.EQUAL_R_LEFT_RIGHT;
 				}
 				if (tileComp.row == pipValue && tileControl.direction != TILE_DIRECTION.DOWN) 
 				{
 					if (tileControl.direction == TILE_DIRECTION.UP) 
 					{
-						return MATCH_CASE.MODIFIED_6;
+						return MATCH_CASE.EQUAL_R_LEFT_RIGHT;
 					}
-					return MATCH_CASE.MODIFIED_2;
+					return MATCH_CASE.EQUAL_L_LEFT_RIGHT;
 				}
 			}
 		}
@@ -1397,30 +1397,30 @@ public class CChain
 			{
 				if (tileComp.row != pipValue && tileControl.direction != TILE_DIRECTION.UP) 
 				{
-					return MATCH_CASE.MODIFIED_6;
+					return MATCH_CASE.EQUAL_R_LEFT_RIGHT;
 				}
 				if (tileComp.row == pipValue && tileControl.direction != TILE_DIRECTION.DOWN) 
 				{
 					if (tileControl.direction == TILE_DIRECTION.UP) 
 					{
-						return MATCH_CASE.MODIFIED_6;
+						return MATCH_CASE.EQUAL_R_LEFT_RIGHT;
 					}
-					return MATCH_CASE.MODIFIED_2;
+					return MATCH_CASE.EQUAL_L_LEFT_RIGHT;
 				}
 			}
 			if (chainTileComp.valueL == pipValue) 
 			{
 				if (tileComp.row != pipValue && tileControl.direction != TILE_DIRECTION.DOWN) 
 				{
-					return MATCH_CASE.MODIFIED_5;
+					return MATCH_CASE.EQUAL_R_DOWN_UP;
 				}
 				if (tileComp.row == pipValue && tileControl.direction != TILE_DIRECTION.UP) 
 				{
 					if (tileControl.direction == TILE_DIRECTION.DOWN) 
 					{
-						return MATCH_CASE.MODIFIED_5;
+						return MATCH_CASE.EQUAL_R_DOWN_UP;
 					}
-					return MATCH_CASE.MODIFIED_1;
+					return MATCH_CASE.EQUAL_L_DOWN_UP;
 				}
 			}
 		}
@@ -1430,30 +1430,30 @@ public class CChain
 			{
 				if (tileComp.row != pipValue && tileControl.direction != TILE_DIRECTION.LEFT) 
 				{
-					return MATCH_CASE.MODIFIED_7;
+					return MATCH_CASE.DOUBLE_DOWN_L_UP;
 				}
 				if (tileComp.row == pipValue && tileControl.direction != TILE_DIRECTION.RIGHT) 
 				{
 					if (tileControl.direction == TILE_DIRECTION.LEFT) 
 					{
-						return MATCH_CASE.MODIFIED_7;
+						return MATCH_CASE.DOUBLE_DOWN_L_UP;
 					}
-					return MATCH_CASE.MODIFIED_3;
+					return MATCH_CASE.DOUBLE_DOWN_R_UP;
 				}
 			}
 			if (chainTileComp.valueL == pipValue) 
 			{
 				if (tileComp.row != pipValue && tileControl.direction != TILE_DIRECTION.RIGHT) 
 				{
-					return MATCH_CASE.MODIFIED_8;
+					return MATCH_CASE.DOUBLE_DOWN_L_LEFT;
 				}
 				if (tileComp.row == pipValue && tileControl.direction != TILE_DIRECTION.LEFT) 
 				{
 					if (tileControl.direction == TILE_DIRECTION.RIGHT) 
 					{
-						return MATCH_CASE.MODIFIED_8;
+						return MATCH_CASE.DOUBLE_DOWN_L_LEFT;
 					}
-					return MATCH_CASE.MODIFIED_4;
+					return MATCH_CASE.DOUBLE_DOWN_R_LEFT;
 				}
 			}
 		}
@@ -1463,30 +1463,30 @@ public class CChain
 			{
 				if (tileComp.row != pipValue && tileControl.direction != TILE_DIRECTION.RIGHT) 
 				{
-					return MATCH_CASE.MODIFIED_8;
+					return MATCH_CASE.DOUBLE_DOWN_L_LEFT;
 				}
 				if (tileComp.row == pipValue && tileControl.direction != TILE_DIRECTION.LEFT) 
 				{
 					if (tileControl.direction == TILE_DIRECTION.RIGHT) 
 					{
-						return MATCH_CASE.MODIFIED_8;
+						return MATCH_CASE.DOUBLE_DOWN_L_LEFT;
 					}
-					return MATCH_CASE.MODIFIED_4;
+					return MATCH_CASE.DOUBLE_DOWN_R_LEFT;
 				}
 			}
 			if (chainTileComp.valueL == pipValue) 
 			{
 				if (tileComp.row != pipValue && tileControl.direction != TILE_DIRECTION.LEFT) 
 				{
-					return MATCH_CASE.MODIFIED_7;
+					return MATCH_CASE.DOUBLE_DOWN_L_UP;
 				}
 				if (tileComp.row == pipValue && tileControl.direction != TILE_DIRECTION.RIGHT) 
 				{
 					if (tileControl.direction == TILE_DIRECTION.LEFT) 
 					{
-						return MATCH_CASE.MODIFIED_7;
+						return MATCH_CASE.DOUBLE_DOWN_L_UP;
 					}
-					return MATCH_CASE.MODIFIED_3;
+					return MATCH_CASE.DOUBLE_DOWN_R_UP;
 				}
 			}
 		}

@@ -171,12 +171,12 @@ public class CIndicators : MonoBehaviour
             // object.
             int index = 0;
             //assign the new direction & relative object
-            if(POS==CHAIN_POS.START)
+            if(POS==CHAIN_POS.FIRST)
             {
                 index = 1;
                 InitialChain.transform.eulerAngles = rot;
             }
-            else if(POS==CHAIN_POS.END)
+            else if(POS==CHAIN_POS.LAST)
             {
                 index = 2;
                 EndChain.transform.eulerAngles = rot;

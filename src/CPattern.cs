@@ -154,9 +154,9 @@ public class CPattern //TILE PATTERN MESASERS
     public virtual void MovePatternAt(Vector3 position, TILE_DIRECTION direction, CHAIN_POS POS, bool isDouble  )
     {
         Color debugColor = new Color();
-        if(POS == CHAIN_POS.START)
+        if(POS == CHAIN_POS.FIRST)
             debugColor = Color.red;
-        else if(POS == CHAIN_POS.END)
+        else if(POS == CHAIN_POS.LAST)
             debugColor = Color.blue;
         
         Vector2 tempCenter = Vector2.zero;  //temp vector for storing new position

@@ -72,13 +72,13 @@ public class CPlayer : MonoBehaviour {
 		tileObjs=new GameObject[setSize];
 
 		directionArray=new TILE_DIRECTION[directionCount];
-		directionArray[0]=TILE_DIRECTION.TILE_DIRECTION_FLAT;
-		directionArray[1]=TILE_DIRECTION.TILE_DIRECTION_BACK;
-		directionArray[2]=TILE_DIRECTION.TILE_DIRECTION_UP;
-		directionArray[3]=TILE_DIRECTION.TILE_DIRECTION_DOWN;
+		directionArray[0]=TILE_DIRECTION.NORTH;
+		directionArray[1]=TILE_DIRECTION.SOUTH;
+		directionArray[2]=TILE_DIRECTION.EAST;
+		directionArray[3]=TILE_DIRECTION.WEST;
 	}
 
-	public virtual void DistributeTiles(float tileWidth,float axisOffset,AXIS alongAxis,bool smoothDistr){
+	public virtual void DistributeTiles(float tileWidth,float axisOffset,AXIS offsetAxis,bool smoothDistr){
 		int totalTiles=CountTilesOnHand();
 
 		// Centres the row on the parent. Example: width 2 and 5 tiles place them at x = -4, -2, 0,
@@ -89,13 +89,13 @@ public class CPlayer : MonoBehaviour {
 		Vector3 finLocalPos=Vector3.zero;
 
 		for(int i=0;i<totalTiles;i++){
-			if(alongAxis==AXIS.XAXIS){
+			if(offsetAxis==AXIS.Z){
 				finLocalPos=new Vector3(axisCalc,0,axisOffset);
-				FlipTiles(TILE_DIRECTION.TILE_DIRECTION_FLAT);
+				FlipTiles(TILE_DIRECTION.NORTH);
 			}
-			else if(alongAxis==AXIS.ZAXIS){
+			else if(offsetAxis==AXIS.X){
 				finLocalPos=new Vector3(axisOffset,0,axisCalc);
-				FlipTiles(TILE_DIRECTION.TILE_DIRECTION_BACK);
+				FlipTiles(TILE_DIRECTION.SOUTH);
 			}
 
 			if(smoothDistr){
@@ -168,7 +168,7 @@ public class CPlayer : MonoBehaviour {
 		
 		for(i=0;i<tileObjs.Length;i++){//here we go to flip the stack tile
 			if(tileObjs[i]!=null){
-				((TileControl)tileObjs[i].GetComponent(typeof(TileControl))).FlipTileTo(TILE_FACE.TILE_FACE_UP);
+				((TileControl)tileObjs[i].GetComponent(typeof(TileControl))).FlipTileTo(TILE_FACE.EDGE);
 			}
 		}//end for
 	}
@@ -361,7 +361,7 @@ public class CPlayer : MonoBehaviour {
 			draggedTileObj.transform.parent=boardTrs;
 			
 			((TileControl)(draggedTileObj.GetComponent(typeof(TileControl)))).ScaleTo(1);
-			((TileControl)(draggedTileObj.GetComponent(typeof(TileControl)))).FlipTile(TILE_FACE.TILE_FACE_UP);
+			((TileControl)(draggedTileObj.GetComponent(typeof(TileControl)))).FlipTile(TILE_FACE.EDGE);
 			((TileControl)(draggedTileObj.GetComponent(typeof(TileControl)))).MoveTileTo(Vector3.zero);
 			((TileControl)(draggedTileObj.GetComponent(typeof(TileControl)))).RandomFlipDirection();
 			yield return null;//wait some stuff
@@ -529,12 +529,12 @@ public class CPlayer : MonoBehaviour {
 		GameObject dirTile=null;
 		
 		if(id==0){
-			curChain=CHAIN_POS.CHAIN_POS_START;
+			curChain=CHAIN_POS.FIRST;
 			dirTile=board.Chain.GetFirstTile();
 			pipValue=board.Chain.initialPip;
 		}
 		else{
-			curChain=CHAIN_POS.CHAIN_POS_END;
+			curChain=CHAIN_POS.LAST;
 			dirTile=board.Chain.GetEndTile();
 			pipValue=board.Chain.lastPip;
 		}
@@ -542,7 +542,7 @@ public class CPlayer : MonoBehaviour {
 		botMatched=false;
 		
 		List<Vector3> filteredTileOffsets=new List<Vector3>();
-		MATCH_CASE matchCase=MATCH_CASE.MATCH_CASE_NONE;
+		MATCH_CASE matchCase=MATCH_CASE.NONE;
 		
 		//we need to take away any parenting to see tile dimensions and make 
 		Transform origParent=draggedTileObj.transform.parent;
@@ -560,7 +560,7 @@ public class CPlayer : MonoBehaviour {
 			((TileControl)(draggedTileObj.GetComponent(typeof(TileControl)))).FlipTile(directionArray[i]);
 			matchCase=board.Chain.MatchTile(draggedTileObj, curChain, true);
 			
-			if(matchCase!=MATCH_CASE.MATCH_CASE_NONE){
+			if(matchCase!=MATCH_CASE.NONE){
 				board.SetCurrentChainPos(curChain);
 				board.Set_Indicator_Offset_List(matchCase, filteredTileOffsets, ((TileControl)draggedTileObj.GetComponent(typeof(TileControl))).direction);
 				board.Filter_Offset_List(filteredTileOffsets, curChain, ((TileControl)draggedTileObj.GetComponent(typeof(TileControl))).direction, isDoubleTile);
@@ -584,7 +584,7 @@ public class CPlayer : MonoBehaviour {
 			draggedTileObj.renderer.castShadows=true;
 			
 			((TileControl)(draggedTileObj.GetComponent(typeof(TileControl)))).ScaleTo(1);
-			((TileControl)(draggedTileObj.GetComponent(typeof(TileControl)))).FlipTile(TILE_FACE.TILE_FACE_UP);
+			((TileControl)(draggedTileObj.GetComponent(typeof(TileControl)))).FlipTile(TILE_FACE.EDGE);
 			
 			Vector3 totalPos=new Vector3(dirTile.transform.position.x, 0, dirTile.transform.position.z);
 			((TileControl)(draggedTileObj.GetComponent(typeof(TileControl)))).MoveTileTo(totalPos+offsetCoordinate);
@@ -685,12 +685,12 @@ public class CPlayer : MonoBehaviour {
 		GameObject dirTile=null;
 		
 		if(id==0){
-			curChain=CHAIN_POS.CHAIN_POS_START;
+			curChain=CHAIN_POS.FIRST;
 			dirTile=board.Chain.GetFirstTile();
 			pipValue=board.Chain.initialPip;
 		}
 		else{
-			curChain=CHAIN_POS.CHAIN_POS_END;
+			curChain=CHAIN_POS.LAST;
 			dirTile=board.Chain.GetEndTile();
 			pipValue=board.Chain.lastPip;
 		}
@@ -704,7 +704,7 @@ public class CPlayer : MonoBehaviour {
 		botMatched=false;
 		
 		List<Vector3> filteredTileOffsets=new List<Vector3>();
-		MATCH_CASE matchCase=MATCH_CASE.MATCH_CASE_NONE;
+		MATCH_CASE matchCase=MATCH_CASE.NONE;
 		
 		//we need to take away any parenting to see tile dimensions and make 
 		Transform origParent=draggedTileObj.transform.parent;
@@ -717,7 +717,7 @@ public class CPlayer : MonoBehaviour {
 			((TileControl)(draggedTileObj.GetComponent(typeof(TileControl)))).FlipTile(directionArray[i]);
 			matchCase=board.Chain.MatchTile(draggedTileObj, curChain, true);
 			
-			if(matchCase!=MATCH_CASE.MATCH_CASE_NONE){
+			if(matchCase!=MATCH_CASE.NONE){
 				board.SetCurrentChainPos(curChain);
 				board.Set_Indicator_Offset_List(matchCase, filteredTileOffsets, ((TileControl)draggedTileObj.GetComponent(typeof(TileControl))).direction);
 				board.Filter_Offset_List(filteredTileOffsets, curChain, ((TileControl)draggedTileObj.GetComponent(typeof(TileControl))).direction, isDoubleTile);
@@ -741,7 +741,7 @@ public class CPlayer : MonoBehaviour {
 			draggedTileObj.renderer.castShadows=true;
 			
 			((TileControl)(draggedTileObj.GetComponent(typeof(TileControl)))).ScaleTo(1);
-			((TileControl)(draggedTileObj.GetComponent(typeof(TileControl)))).FlipTile(TILE_FACE.TILE_FACE_UP);
+			((TileControl)(draggedTileObj.GetComponent(typeof(TileControl)))).FlipTile(TILE_FACE.EDGE);
 			
 			Vector3 totalPos=new Vector3(dirTile.transform.position.x, 0, dirTile.transform.position.z);
 			((TileControl)(draggedTileObj.GetComponent(typeof(TileControl)))).MoveTileTo(totalPos+offsetCoordinate);

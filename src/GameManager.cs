@@ -172,7 +172,7 @@ public class GameManager : MonoBehaviour
 						GameObject tileFromStack = board.GetTileFromStack();
 						tileFromStack.transform.parent = ((Component)Players[cntPlayerIndex]).transform;
 						((TileControl)tileFromStack.GetComponent(typeof(TileControl))).ScaleTo(1f);
-						((TileControl)tileFromStack.GetComponent(typeof(TileControl))).FlipTile(TILE_FACE.VALUES);
+						((TileControl)tileFromStack.GetComponent(typeof(TileControl))).FlipTile(TILE_FACE.EDGE);
 						((TileControl)tileFromStack.GetComponent(typeof(TileControl))).ownedByPlayer = cntPlayerIndex;
 						Players[cntPlayerIndex].TakeTileFromStack(tileFromStack);
 						Players[0].canDrag = false;
@@ -280,11 +280,11 @@ public class GameManager : MonoBehaviour
 			if (i != userPlayerIndex && GUISettingss.areBotPlayers)
 			{
 				Players[i].isBotPlayer = true;
-				Players[i].FlipTiles(TILE_FACE.PIPS);
+				Players[i].FlipTiles(TILE_FACE.SIDE);
 			}
 			else
 			{
-				Players[i].FlipTiles(TILE_FACE.VALUES);
+				Players[i].FlipTiles(TILE_FACE.EDGE);
 			}
 		}
 	}
@@ -537,19 +537,19 @@ public class GameManager : MonoBehaviour
 			// A chain of one tile is never checked for blocked ends.
 			if (board.Chain.Count > 1)
 			{
-				if (board.Chain.IsChainBlocked(CHAIN_POS.LEFT))
+				if (board.Chain.IsChainBlocked(CHAIN_POS.FIRST))
 				{
 					if (!suppressLog)
 					{
-						Debug.Log(RuntimeServices.op_Addition("##### The chain is closed at ", CHAIN_POS.LEFT));
+						Debug.Log(RuntimeServices.op_Addition("##### The chain is closed at ", CHAIN_POS.FIRST));
 					}
 					isChainBlocked = true;
 				}
-				if (board.Chain.IsChainBlocked(CHAIN_POS.RIGHT))
+				if (board.Chain.IsChainBlocked(CHAIN_POS.LAST))
 				{
 					if (!suppressLog)
 					{
-						Debug.Log(RuntimeServices.op_Addition("##### The chain is closed at ", CHAIN_POS.RIGHT));
+						Debug.Log(RuntimeServices.op_Addition("##### The chain is closed at ", CHAIN_POS.LAST));
 					}
 					isChainBlocked = true;
 				}

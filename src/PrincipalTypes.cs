@@ -20,6 +20,5 @@ public enum VersionType {
 
 public enum PlatformType {
 	Desktop,
-	Mobile,
-	Computer = Desktop
+	Mobile
 }

@@ -40,30 +40,30 @@ public class RuleTests
 		// A lone 4|4 standing across the row (UP): a computer's tile must already lie with its 4
 		// toward the double (LEFT puts valueR at -x), or it does not match.
 		CChain chain = Chain(4, 4, Play.Tile(4, 4, UP));
-		Assert.Equal(MATCH_CASE.A, chain.MatchTile(Play.Tile(2, 4, LEFT), CHAIN_POS.LAST, true));
-		Assert.Equal(MATCH_CASE.C, chain.MatchTile(Play.Tile(2, 4, RIGHT), CHAIN_POS.LAST, true));
+		Assert.Equal(MATCH_CASE.R_SAMEAS_CHAINR, chain.MatchTile(Play.Tile(2, 4, LEFT), CHAIN_POS.LAST, true));
+		Assert.Equal(MATCH_CASE.L_SAMEAS_CHAINL, chain.MatchTile(Play.Tile(2, 4, RIGHT), CHAIN_POS.LAST, true));
 		Assert.Equal(MATCH_CASE.NONE, chain.MatchTile(Play.Tile(2, 4, UP), CHAIN_POS.LAST, true));
 		Assert.Equal(MATCH_CASE.NONE, chain.MatchTile(Play.Tile(2, 3, LEFT), CHAIN_POS.LAST, true));
 		// A human's tile is turned by the side it is dropped on; too far away it matches nothing.
 		GameObject dropped = Play.Tile(2, 4, UP, 1.5f);
-		Assert.Equal(MATCH_CASE.A, chain.MatchTile(dropped, CHAIN_POS.FIRST, false));
+		Assert.Equal(MATCH_CASE.R_SAMEAS_CHAINR, chain.MatchTile(dropped, CHAIN_POS.FIRST, false));
 		Assert.Equal(LEFT, Play.Get<TileControl>(dropped).direction);
 		dropped = Play.Tile(2, 4, UP, -1.5f);
-		Assert.Equal(MATCH_CASE.C, chain.MatchTile(dropped, CHAIN_POS.FIRST, false));
+		Assert.Equal(MATCH_CASE.L_SAMEAS_CHAINL, chain.MatchTile(dropped, CHAIN_POS.FIRST, false));
 		Assert.Equal(RIGHT, Play.Get<TileControl>(dropped).direction);
 		Assert.Equal(MATCH_CASE.NONE, chain.MatchTile(Play.Tile(2, 4, UP, 20), CHAIN_POS.FIRST, false));
 
 		// A double stands across a plain end: 2|5 RIGHT (5 at +x), then 2|5 UP (5 at +z).
 		chain = Chain(2, 5, Play.Tile(2, 5, RIGHT));
-		Assert.Equal(MATCH_CASE.A, chain.MatchTile(Play.Tile(5, 5, UP), CHAIN_POS.LAST, true));
-		Assert.Equal(MATCH_CASE.C, chain.MatchTile(Play.Tile(2, 2, DOWN), CHAIN_POS.FIRST, true));
+		Assert.Equal(MATCH_CASE.R_SAMEAS_CHAINR, chain.MatchTile(Play.Tile(5, 5, UP), CHAIN_POS.LAST, true));
+		Assert.Equal(MATCH_CASE.L_SAMEAS_CHAINL, chain.MatchTile(Play.Tile(2, 2, DOWN), CHAIN_POS.FIRST, true));
 		Assert.Equal(MATCH_CASE.NONE, chain.MatchTile(Play.Tile(5, 5, RIGHT), CHAIN_POS.LAST, true));
 		dropped = Play.Tile(5, 5, RIGHT, 1.5f);
-		Assert.Equal(MATCH_CASE.A, chain.MatchTile(dropped, CHAIN_POS.LAST, false));
+		Assert.Equal(MATCH_CASE.R_SAMEAS_CHAINR, chain.MatchTile(dropped, CHAIN_POS.LAST, false));
 		Assert.Equal(UP, Play.Get<TileControl>(dropped).direction);
 		chain = Chain(2, 5, Play.Tile(2, 5, UP));
-		Assert.Equal(MATCH_CASE.B, chain.MatchTile(Play.Tile(5, 5, LEFT), CHAIN_POS.LAST, true));
-		Assert.Equal(MATCH_CASE.D, chain.MatchTile(Play.Tile(2, 2, RIGHT), CHAIN_POS.FIRST, true));
+		Assert.Equal(MATCH_CASE.R_SAMEAS_CHAINL, chain.MatchTile(Play.Tile(5, 5, LEFT), CHAIN_POS.LAST, true));
+		Assert.Equal(MATCH_CASE.L_SAMEAS_CHAINR, chain.MatchTile(Play.Tile(2, 2, RIGHT), CHAIN_POS.FIRST, true));
 	}
 
 	[Fact]
