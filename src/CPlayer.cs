@@ -868,7 +868,7 @@ public class CPlayer : MonoBehaviour {
 	
 	public virtual TileToPlace[] GetTilesOfPipValue(int pip, int id){
 
-		UnityScript.Lang.Array tempArray=new UnityScript.Lang.Array();
+		List<TileToPlace> tempArray=new List<TileToPlace>();
 		int i;
 		int totalTiles=CountTilesOnHand();
 		TileToPlace tileP=null;
@@ -890,7 +890,7 @@ public class CPlayer : MonoBehaviour {
 				tempArray.Add(tileP);
 			}
 		}
-		return (TileToPlace[])tempArray.ToBuiltin(typeof(TileToPlace));
+		return tempArray.ToArray();
 	}
 	
 	public virtual bool HasTileOfValues(int v1, int v2){

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using Boo.Lang.Runtime;
 using Helpers;
 using UnityEngine;
 
@@ -77,8 +76,8 @@ public class GameManager : MonoBehaviour
 		CameraControl.blockInputs = true;
 		bGameStarted = false;
 		bGameEnded = false;
-		((DominoAssets)((Component)this).gameObject.GetComponent(typeof(DominoAssets))).ActivateTileMaterials(GUISettingss.tileType);
-		myAudio = ((Component)this).audio;
+		((DominoAssets)gameObject.GetComponent(typeof(DominoAssets))).ActivateTileMaterials(GUISettingss.tileType);
+		myAudio = audio;
 		// On a loaded game LoadGameState overwrites this count.
 		turnCount++;
 		CreateBoard();
@@ -101,23 +100,23 @@ public class GameManager : MonoBehaviour
 		}
 		CreatePlayersRacks(arePlayersTakingFromStack);
 		// Offsets must be set before the first DistributePlayersRack, which reads and flips them.
-		z_axis_offset = (0f - board.tableArea.height) / 2f;
-		x_axis_offset = (0f - board.tableArea.width) / 2f;
+		z_axis_offset = -board.tableArea.height / 2f;
+		x_axis_offset = -board.tableArea.width / 2f;
 		DistributePlayersRack(false);
 		BeginGameState(loading);
 		bGameStarted = true;
 		GUISettingss.startNewGame = false;
 		GUISettingss.fullNewGame = false;
-		if ((bool)newGameClip)
+		if (newGameClip)
 		{
-			AudioSource.PlayClipAtPoint(newGameClip, ((Component)Camera.main).transform.position, GUISettingss.volumeFX);
+			AudioSource.PlayClipAtPoint(newGameClip, Camera.main.transform.position, GUISettingss.volumeFX);
 		}
 		yield return null;
 		// The rack holder is parented to the main camera and then placed at 75% of the camera's
 		// height and quarter scale.
-		playersArray.parent = ((Component)Camera.main).transform;
+		playersArray.parent = Camera.main.transform;
 		yield return null;
-		playersArray.position = new Vector3(0f, ((Component)Camera.main).transform.position.y * 0.75f, 0f);
+		playersArray.position = new Vector3(0f, Camera.main.transform.position.y * 0.75f, 0f);
 		playersArray.localScale = Vector3.one * 0.25f;
 		yield return null;
 		board.EnlargeBoard(false);
@@ -170,7 +169,7 @@ public class GameManager : MonoBehaviour
 					if (!hasTile || GUISettingss.alwaysEnableStackTake)
 					{
 						GameObject tileFromStack = board.GetTileFromStack();
-						tileFromStack.transform.parent = ((Component)Players[cntPlayerIndex]).transform;
+						tileFromStack.transform.parent = Players[cntPlayerIndex].transform;
 						((TileControl)tileFromStack.GetComponent(typeof(TileControl))).ScaleTo(1f);
 						((TileControl)tileFromStack.GetComponent(typeof(TileControl))).FlipTile(TILE_FACE.EDGE);
 						((TileControl)tileFromStack.GetComponent(typeof(TileControl))).ownedByPlayer = cntPlayerIndex;
@@ -201,8 +200,7 @@ public class GameManager : MonoBehaviour
 		}
 		GUISettingss.showOtherPlayersTiles = !GUISettingss.showOtherPlayersTiles;
 		iter = 0;
-		int count0 = ((Array)Players).Length;
-		while (iter < count0)
+		while (iter < Players.Length)
 		{
 			// Index 0 is skipped so player 0's tiles stay enabled.
 			if (iter > 0)
@@ -215,10 +213,9 @@ public class GameManager : MonoBehaviour
 
 	public virtual void CreateBoard()
 	{
-		Material[] tableMaterials = ((DominoAssets)((Component)this).gameObject.GetComponent(typeof(DominoAssets))).GetTableMaterials(GUISettingss.tableType);
-		((Component)gameBoard.transform.Find("Mesa/Logo")).renderer.material = tableMaterials[0];
-		((Component)gameBoard.transform.Find("Mesa/Mesa")).renderer.material = tableMaterials[1];
-		tableMaterials = null;
+		Material[] tableMaterials = ((DominoAssets)gameObject.GetComponent(typeof(DominoAssets))).GetTableMaterials(GUISettingss.tableType);
+		gameBoard.transform.Find("Mesa/Logo").renderer.material = tableMaterials[0];
+		gameBoard.transform.Find("Mesa/Mesa").renderer.material = tableMaterials[1];
 		board = (CBoard)gameBoard.GetComponent(typeof(CBoard));
 		board.CreateBoardSize();
 		board.CreateTileSet(GUISettingss.iSetSize);
@@ -236,12 +233,11 @@ public class GameManager : MonoBehaviour
 		}
 		Players = new CPlayer[GUISettingss.iPlayerCount];
 		userPlayerIndex = Mathf.Clamp(userPlayerIndex, 0, GUISettingss.iPlayerCount);
-		GameObject gameObject = null;
-		for (int i = 0; i < ((Array)Players).Length; i++)
+		for (int i = 0; i < Players.Length; i++)
 		{
-			gameObject = new GameObject(RuntimeServices.op_Addition("Player", (i + 1).ToString()));
-			Players[i] = (CPlayer)gameObject.AddComponent(typeof(CPlayer));
-			gameObject.transform.parent = playersArray;
+			GameObject playerObj = new GameObject("Player" + (i + 1));
+			Players[i] = (CPlayer)playerObj.AddComponent(typeof(CPlayer));
+			playerObj.transform.parent = playersArray;
 			Players[i].Create(i + 1);
 		}
 	}
@@ -253,18 +249,18 @@ public class GameManager : MonoBehaviour
 	/// </summary>
 	public virtual void CreatePlayersRacks(bool takeTileFromStack)
 	{
-		int num = 0;
+		int tileCount = 0;
 		if (takeTileFromStack)
 		{
-			num = GUISettingss.iRackCount;
+			tileCount = GUISettingss.iRackCount;
 		}
-		for (int i = 0; i < ((Array)Players).Length; i++)
+		for (int i = 0; i < Players.Length; i++)
 		{
 			if (!takeTileFromStack)
 			{
-				num = Players[i].CountTilesOnHand();
+				tileCount = Players[i].CountTilesOnHand();
 			}
-			for (int j = 0; j < num; j++)
+			for (int j = 0; j < tileCount; j++)
 			{
 				if (takeTileFromStack)
 				{
@@ -298,7 +294,7 @@ public class GameManager : MonoBehaviour
 	{
 		Vector3 tileSize = GUISettingss.tileSize;
 		float distBetweenTiles = GUISettingss.distBetweenTiles;
-		for (int i = 0; i < ((Array)Players).Length; i++)
+		for (int i = 0; i < Players.Length; i++)
 		{
 			if (i == 0 && !GUIAbout.unlocked)
 			{
@@ -340,38 +336,36 @@ public class GameManager : MonoBehaviour
 	/// </summary>
 	public virtual void LoadGameState(string loadState)
 	{
-		string[] array = loadState.Split(GUISettingss.cSplit);
-		int num = 0;
-		turnCount = Convert.ToInt16(array[num++]);
+		string[] fields = loadState.Split(GUISettingss.cSplit);
+		int field = 0;
+		turnCount = Convert.ToInt16(fields[field++]);
 		// Only a saved turn count of 1 keeps the board in first-turn mode.
 		if (turnCount != 1)
 		{
 			board.isFirstTurn = false;
 		}
-		cntPlayerIndex = Convert.ToInt16(array[num++]);
+		cntPlayerIndex = Convert.ToInt16(fields[field++]);
 		sPlayerIndex = cntPlayerIndex;
-		int num2 = 0;
-		int num3 = 0;
-		int num4 = 0;
-		int num5 = 0;
-		int num6 = 0;
-		num4 = 0;
-		int count = ((Array)Players).Length;
-		while (num4 < count)
+		int valueL = 0;
+		int valueR = 0;
+		int i = 0;
+		int j = 0;
+		int tileCount = 0;
+		while (i < Players.Length)
 		{
-			num6 = Convert.ToInt16(array[num++]);
-			num5 = 0;
-			while (num5 < num6)
+			tileCount = Convert.ToInt16(fields[field++]);
+			j = 0;
+			while (j < tileCount)
 			{
-				num2 = Convert.ToInt16(array[num++]);
-				num3 = Convert.ToInt16(array[num++]);
-				Players[num4].tileObjs[num5] = board.GetTileOfValues(new Vector2(num2, num3));
-				((CTile)Players[num4].tileObjs[num5].GetComponent(typeof(CTile))).takenFromStack = true;
-				((TileControl)Players[num4].tileObjs[num5].GetComponent(typeof(TileControl))).ownedByPlayer = num4;
-				Players[num4].tileObjs[num5].renderer.castShadows = false;
-				num5++;
+				valueL = Convert.ToInt16(fields[field++]);
+				valueR = Convert.ToInt16(fields[field++]);
+				Players[i].tileObjs[j] = board.GetTileOfValues(new Vector2(valueL, valueR));
+				((CTile)Players[i].tileObjs[j].GetComponent(typeof(CTile))).takenFromStack = true;
+				((TileControl)Players[i].tileObjs[j].GetComponent(typeof(TileControl))).ownedByPlayer = i;
+				Players[i].tileObjs[j].renderer.castShadows = false;
+				j++;
 			}
-			num4++;
+			i++;
 		}
 		// Still on the first turn, the pair the opening play must use is rebuilt from the current
 		// player's initial tile, since it is not stored.
@@ -381,36 +375,36 @@ public class GameManager : MonoBehaviour
 		}
 		// Two fields between the per-player hands and the chain count are skipped unread; they
 		// must still be present for the following offsets to line up.
-		num += 2;
-		int num7 = Convert.ToInt16(array[num++]);
-		board.Chain.initialPip = Convert.ToInt16(array[num++]);
-		board.Chain.lastPip = Convert.ToInt16(array[num++]);
+		field += 2;
+		int chainCount = Convert.ToInt16(fields[field++]);
+		board.Chain.initialPip = Convert.ToInt16(fields[field++]);
+		board.Chain.lastPip = Convert.ToInt16(fields[field++]);
 		int index = 0;
-		float x = default(float);
-		float y = default(float);
-		float z = default(float);
+		float x = 0;
+		float y = 0;
+		float z = 0;
 		Vector3 pos = Vector3.zero;
 		Vector3 lastEulerAngles = Vector3.zero;
-		num4 = 0;
-		while (num4 < num7)
+		i = 0;
+		while (i < chainCount)
 		{
-			num2 = Convert.ToInt16(array[num++]);
-			num3 = Convert.ToInt16(array[num++]);
-			index = board.GetIndexOfTileWithValues(new Vector2(num2, num3));
-			x = (float)Convert.ToDouble(array[num++], CultureInfo.InvariantCulture);
-			y = (float)Convert.ToDouble(array[num++], CultureInfo.InvariantCulture);
-			z = (float)Convert.ToDouble(array[num++], CultureInfo.InvariantCulture);
+			valueL = Convert.ToInt16(fields[field++]);
+			valueR = Convert.ToInt16(fields[field++]);
+			index = board.GetIndexOfTileWithValues(new Vector2(valueL, valueR));
+			x = (float)Convert.ToDouble(fields[field++], CultureInfo.InvariantCulture);
+			y = (float)Convert.ToDouble(fields[field++], CultureInfo.InvariantCulture);
+			z = (float)Convert.ToDouble(fields[field++], CultureInfo.InvariantCulture);
 			pos = new Vector3(x, y, z);
-			x = (float)Convert.ToDouble(array[num++], CultureInfo.InvariantCulture);
-			y = (float)Convert.ToDouble(array[num++], CultureInfo.InvariantCulture);
-			z = (float)Convert.ToDouble(array[num++], CultureInfo.InvariantCulture);
+			x = (float)Convert.ToDouble(fields[field++], CultureInfo.InvariantCulture);
+			y = (float)Convert.ToDouble(fields[field++], CultureInfo.InvariantCulture);
+			z = (float)Convert.ToDouble(fields[field++], CultureInfo.InvariantCulture);
 			lastEulerAngles = new Vector3(x, y, z);
 			board.tileObjs[index].transform.position = pos;
 			board.tileObjs[index].transform.eulerAngles = lastEulerAngles;
 			((CTile)board.tileObjs[index].GetComponent(typeof(CTile))).ChangeTurnMaterial(true);
 			((TileControl)board.tileObjs[index].GetComponent(typeof(TileControl))).fasten = true;
 			board.Chain.AddTile(board.tileObjs[index]);
-			num4++;
+			i++;
 		}
 	}
 
@@ -419,22 +413,22 @@ public class GameManager : MonoBehaviour
 		board.MoveTilesOverCamera();
 		if (!isGameLoaded)
 		{
-			GameObject[] array = new GameObject[GUISettingss.iPlayerCount];
+			GameObject[] initialTiles = new GameObject[GUISettingss.iPlayerCount];
 			int i = 0;
-			while (i < ((Array)Players).Length)
+			while (i < Players.Length)
 			{
-				array[i] = board.GetInitialTileOf(Players[i]);
+				initialTiles[i] = board.GetInitialTileOf(Players[i]);
 				if (!suppressLog)
 				{
-					Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("##### Player ", Players[i].ID.ToString()), " GOT TILE "), ((CTile)array[i].GetComponent(typeof(CTile))).valueL.ToString()), "|"), ((CTile)array[i].GetComponent(typeof(CTile))).valueR.ToString()));
+					Debug.Log("##### Player " + Players[i].ID + " GOT TILE " + ((CTile)initialTiles[i].GetComponent(typeof(CTile))).valueL + "|" + ((CTile)initialTiles[i].GetComponent(typeof(CTile))).valueR);
 				}
 				i++;
 			}
-			GameObject bestTileFrom = board.GetBestTileFrom(array);
+			GameObject bestTileFrom = board.GetBestTileFrom(initialTiles);
 			Vector2 valuePair = ((CTile)bestTileFrom.GetComponent(typeof(CTile))).valuePair;
 			int j = 0;
 			// If several players match the best tile's values, the last index checked starts.
-			while (j < ((Array)Players).Length)
+			while (j < Players.Length)
 			{
 				if (Players[j].HasTileOfValues(valuePair))
 				{
@@ -445,7 +439,7 @@ public class GameManager : MonoBehaviour
 			}
 			if (!suppressLog)
 			{
-				Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition("##### Player ", Players[cntPlayerIndex].ID.ToString()), " begins!"));
+				Debug.Log("##### Player " + Players[cntPlayerIndex].ID + " begins!");
 			}
 		}
 		Players[cntPlayerIndex].SetTurnMaterial(true);
@@ -501,7 +495,7 @@ public class GameManager : MonoBehaviour
 		{
 			if (!suppressLog)
 			{
-				Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition("##### Player ", Players[cntPlayerIndex].ID.ToString()), " placed all tiles."));
+				Debug.Log("##### Player " + Players[cntPlayerIndex].ID + " placed all tiles.");
 			}
 			AddScoreToPlayer(cntPlayerIndex);
 			EndGame(cntPlayerIndex);
@@ -515,9 +509,8 @@ public class GameManager : MonoBehaviour
 			// Closed game: the lowest pip sum wins. The comparison is strict, so a tie keeps the
 			// lower index; sums 10, 7, 7 give player 1.
 			int plScore = Players[0].SummationPipValues();
-			int plIndex = 0;
 			int winner = 0;
-			plIndex = 1;
+			int plIndex = 1;
 			while (plIndex < GUISettingss.iPlayerCount)
 			{
 				int otherScore = Players[plIndex].SummationPipValues();
@@ -541,7 +534,7 @@ public class GameManager : MonoBehaviour
 				{
 					if (!suppressLog)
 					{
-						Debug.Log(RuntimeServices.op_Addition("##### The chain is closed at ", CHAIN_POS.FIRST));
+						Debug.Log("##### The chain is closed at " + CHAIN_POS.FIRST);
 					}
 					isChainBlocked = true;
 				}
@@ -549,7 +542,7 @@ public class GameManager : MonoBehaviour
 				{
 					if (!suppressLog)
 					{
-						Debug.Log(RuntimeServices.op_Addition("##### The chain is closed at ", CHAIN_POS.LAST));
+						Debug.Log("##### The chain is closed at " + CHAIN_POS.LAST);
 					}
 					isChainBlocked = true;
 				}
@@ -649,7 +642,7 @@ public class GameManager : MonoBehaviour
 		sPlayerIndex = player_index;
 		if (!suppressLog)
 		{
-			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("##### Player ", Players[player_index].ID.ToString()), " wins with score :  "), Players[player_index].score.ToString()));
+			Debug.Log("##### Player " + Players[player_index].ID + " wins with score :  " + Players[player_index].score);
 		}
 		// Running totals accumulate across games; CreatePlayers resets them only when fullNewGame
 		// is set.
@@ -659,9 +652,9 @@ public class GameManager : MonoBehaviour
 		GUISettingss.startNewGame = true;
 		// Clears the saved state so the next Start cannot restore a finished game.
 		GUISettingss.CurrentGameState = "|";
-		if ((bool)gameOverClip)
+		if (gameOverClip)
 		{
-			AudioSource.PlayClipAtPoint(gameOverClip, ((Component)Camera.main).transform.position, GUISettingss.volumeFX);
+			AudioSource.PlayClipAtPoint(gameOverClip, Camera.main.transform.position, GUISettingss.volumeFX);
 		}
 		if (!suppressLog)
 		{
@@ -673,24 +666,20 @@ public class GameManager : MonoBehaviour
 	{
 		// The winner's score is the pip sum of every other hand; with others holding 12 and 5, the
 		// winner gets 17. Every hand is revealed, the winner's included.
-		int num = 0;
+		int score = 0;
 		for (int i = 0; i < GUISettingss.iPlayerCount; i++)
 		{
 			if (i != player_index)
 			{
-				num += Players[i].SummationPipValues();
+				score += Players[i].SummationPipValues();
 			}
 			Players[i].RevealTiles();
 		}
-		Players[player_index].score = num;
+		Players[player_index].score = score;
 	}
 
 	public virtual void PlayDoublePlaceSound()
 	{
 		myAudio.PlayOneShot(doublePlaceClip, GUISettingss.volumeFX);
-	}
-
-	public virtual void Main()
-	{
 	}
 }
