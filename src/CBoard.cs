@@ -99,7 +99,6 @@ public class CBoard : MonoBehaviour
 	//tileset	
 	public virtual void CreateTileSet( int setSize)
 	{
-		CBoard thisC = this;
 		tileObjs = new GameObject[ setSize];
 		
 		GameObject tmpGO = null;
@@ -136,7 +135,7 @@ public class CBoard : MonoBehaviour
 		}
 		
 		//after creating, set visiblity
-		thisC.ShowTiles( showTiles);	
+		ShowTiles( showTiles);	
 	}
 	
 	//chain
@@ -240,8 +239,6 @@ public class CBoard : MonoBehaviour
 	//main function, checks's each case for offset
 	public virtual void CheckObjArea(GameObject tileObj)
 	{
-		CBoard thisC = this;
-		
 		if( isFirstTurn) //only need to check 1st tile and show the arrows
 		{
 			if( (tileObj.GetComponent(typeof(CTile)) as CTile).valuePair == firstPairOfValues)
@@ -263,20 +260,20 @@ public class CBoard : MonoBehaviour
 				if(Chain.GetFirstTile().transform == Chain.GetEndTile().transform) 
 				{
 					//for single domino
-					thisC.Analyse_TileObj_At_Pos(tileObj, CHAIN_POS.FIRST);
-					// For a single-tile chain both ends are tried. The END call runs second and,
-					// when it finds an offset, hides the initial indicator, so END wins when both
+					Analyse_TileObj_At_Pos(tileObj, CHAIN_POS.FIRST);
+					// For a single-tile chain both ends are tried. The LAST call runs second and,
+					// when it finds an offset, hides the initial indicator, so LAST wins when both
 					// ends fit.
-					thisC.Analyse_TileObj_At_Pos(tileObj, CHAIN_POS.LAST);
+					Analyse_TileObj_At_Pos(tileObj, CHAIN_POS.LAST);
 				}
 				else if(Vector3.Distance(Chain.GetFirstTile().transform.position, tileObj.transform.position) <= Vector3.Distance(Chain.GetEndTile().transform.position, tileObj.transform.position))
 				{
 					// Ties in distance go to the initial end.
-					thisC.Analyse_TileObj_At_Pos(tileObj, CHAIN_POS.FIRST);
+					Analyse_TileObj_At_Pos(tileObj, CHAIN_POS.FIRST);
 				}
 				else
 				{
-					thisC.Analyse_TileObj_At_Pos(tileObj, CHAIN_POS.LAST);
+					Analyse_TileObj_At_Pos(tileObj, CHAIN_POS.LAST);
 				}
 			} 
 			else 
@@ -290,12 +287,10 @@ public class CBoard : MonoBehaviour
 	
 	private void Analyse_TileObj_At_Pos(GameObject tileObj, CHAIN_POS POS)
 	{
-		CBoard thisC = this;
-		
 		/////////////////////////////////////////////////////////////////////////
 		//get pos offset
 
-		Vector3 offsetPos = thisC.Get_Indicator_Offset( _offsetList, POS, tileObj); //get the offset of the tile
+		Vector3 offsetPos = Get_Indicator_Offset( _offsetList, POS, tileObj); //get the offset of the tile
 		
 		//set into draw position
 		Vector3 chainTilePos = Vector3.zero; //pos ofleft or right tile
@@ -318,7 +313,7 @@ public class CBoard : MonoBehaviour
 				// PlaceTile flips the tile to this stored direction.
 				initDirection = (tileObj.GetComponent(typeof(TileControl)) as TileControl).direction; //set direction for indicator
 			
-				if(thisC.Tile_Match_Cnt_Area(tileObj, indicators.GetInitialRect()))
+				if(Tile_Match_Cnt_Area(tileObj, indicators.GetInitialRect()))
 				{
 					indicators.ShowInitial();
 				}
@@ -337,7 +332,7 @@ public class CBoard : MonoBehaviour
 				
 				endDirection = (tileObj.GetComponent(typeof(TileControl)) as TileControl).direction; //set direction for indicator
 				
-				if(thisC.Tile_Match_Cnt_Area(tileObj, indicators.GetEndRect()))
+				if(Tile_Match_Cnt_Area(tileObj, indicators.GetEndRect()))
 				{
 					indicators.ShowEnd();
 				}
@@ -360,7 +355,6 @@ public class CBoard : MonoBehaviour
 	/////////////////////////////
 	private Vector3 Get_Indicator_Offset(List<Vector3> offsetList, CHAIN_POS POS, GameObject tileObj)
 	{
-		CBoard thisC = this;
 		Vector3 offsetPos = Vector3.zero;
 		Vector3 offsetChoosen = Vector3.zero;
 		
@@ -415,7 +409,7 @@ public class CBoard : MonoBehaviour
 			tileRect = Helpers.GameObjData.GetTileRect((chainTilePos + offsetPos), tileSize, tileDIR, true);
 			
 			///////////final check on arrow if hitted some tile
-			if(thisC.Tile_Match_Cnt_Area(tileObj, tileRect))
+			if(Tile_Match_Cnt_Area(tileObj, tileRect))
 			{				
 				//set chain position if there's a match
 				cntChainPos = POS;
@@ -753,7 +747,6 @@ public class CBoard : MonoBehaviour
 	
 	public virtual bool IsTileInsideIndicatorArea(GameObject tileObj)
 	{
-		CBoard thisC = this;
 		Rect rect = new Rect();
 
 		if(isFirstTurn) rect = indicators.GetFirstRect();
@@ -765,7 +758,7 @@ public class CBoard : MonoBehaviour
 		if(!isFirstTurn)
 			return ( tileObj.transform.position.y < 5.5f )? indicators.IsShowing() : false;
 		else
-			return thisC.Tile_Match_Cnt_Area(tileObj, rect);
+			return Tile_Match_Cnt_Area(tileObj, rect);
 	}
 	
 	//////H Checks if tile matches the arrow, base in his position and direction (of the 2 point of it)
@@ -807,7 +800,6 @@ public class CBoard : MonoBehaviour
 	
 	public virtual void ShowIndicatorFor( GameObject tileObj)
 	{
-		CBoard thisC = this;
 		if(isFirstTurn) return; //if it is firstturn, showbig is showed on update
 		
 		////considering inital
@@ -820,7 +812,7 @@ public class CBoard : MonoBehaviour
 		tempIndicatorArea.height = tempIndicatorArea.height * 3;
 		tempIndicatorArea.center = centerIndicatorArea;
 		
-		if(thisC.Tile_Match_Cnt_Area(tileObj, tempIndicatorArea))
+		if(Tile_Match_Cnt_Area(tileObj, tempIndicatorArea))
 			indicators.ShowInitial();
 		else
 			indicators.HideInitial();
@@ -832,7 +824,7 @@ public class CBoard : MonoBehaviour
 		tempIndicatorArea.height = tempIndicatorArea.height * 3;
 		tempIndicatorArea.center = centerIndicatorArea;
 		
-		if(thisC.Tile_Match_Cnt_Area(tileObj, tempIndicatorArea))
+		if(Tile_Match_Cnt_Area(tileObj, tempIndicatorArea))
 			indicators.ShowEnd();
 		else
 			indicators.HideEnd();
@@ -895,7 +887,6 @@ public class CBoard : MonoBehaviour
 	
 	public virtual void RandomizeTiles()
 	{
-		CBoard thisC = this;
 		if(!IsStackEmpty())
 		{
 			for (int i = 0; i < tileObjs.Length; i++) 
@@ -904,7 +895,7 @@ public class CBoard : MonoBehaviour
 				// Length-1], which makes every order equally likely. The shuffle is skipped once
 				// every tile has been taken. It breaks the index layout from CreateTileSet, so
 				// later lookups go by values.
-				thisC.swap( tileObjs, i, Random.Range(i, tileObjs.Length));
+				swap( tileObjs, i, Random.Range(i, tileObjs.Length));
 			}
 		}
 	}
@@ -1008,7 +999,7 @@ public class CBoard : MonoBehaviour
 				// Otherwise a candidate is chosen only when HasValuesInf holds for every other
 				// candidate, i.e. count reaches t-1. With three doubles it must hold for the other
 				// two.
-				tileFound = (tileObjArray[i] as GameObject);
+				tileFound = tileObjArray[i];
 				break;
 			}
 			

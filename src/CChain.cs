@@ -138,8 +138,8 @@ public class CChain
 		// Doubles shrink to 80%, as in IsAreaFreeFor.
 		if (!isDouble) 
 		{
-			ptRect.width += epsilon * (float)adjustEpsilonMultiplier;
-			ptRect.height += epsilon * (float)adjustEpsilonMultiplier;
+			ptRect.width += epsilon * adjustEpsilonMultiplier;
+			ptRect.height += epsilon * adjustEpsilonMultiplier;
 		}
 		else 
 		{
@@ -464,8 +464,6 @@ public class CChain
 		// the turn.
 		int asymTop = (GUISettingss.iSetType != 6) ? 1 : 1;
 		
-		int theMaxSym = 3;
-		
 		int maxSym = symTop;
 		int maxAsym = asymTop;
 		
@@ -627,7 +625,7 @@ public class CChain
 						holdDotToggle = true;
 						begin = Index + 1;
 						// The window is exactly one tile wide: only Index + 1 is checked.
-						end = Index + (1) + 1;
+						end = Index + 1 + 1;
 						for (; begin < end; begin++) 
 						{
 							if(((tileList[begin] as GameObject).GetComponent<CTile>().IsDouble()))
@@ -655,7 +653,7 @@ public class CChain
 					{
 						holdDotToggle = true;
 						begin = Index+1;
-						end = Index+(1)+1;
+						end = Index+1+1;
 						for (; begin < end; begin++) 
 						{						
 							if(((tileList[begin] as GameObject).GetComponent<CTile>().IsDouble()))
@@ -808,7 +806,7 @@ public class CChain
 					{
 						holdDotToggle = true;
 						begin = Index-1;
-						end = Index-(1)-1;
+						end = Index-1-1;
 						for (; begin > end; begin--) 
 						{
 							if (((tileList[begin] as GameObject).GetComponent<CTile>().IsDouble())) 

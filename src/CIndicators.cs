@@ -167,7 +167,7 @@ public class CIndicators : MonoBehaviour
                 rot = Vector3.zero;
 
 
-            // Any POS other than START or END records the direction at index 0 and rotates no
+            // Any POS other than FIRST or LAST records the direction at index 0 and rotates no
             // object.
             int index = 0;
             //assign the new direction & relative object

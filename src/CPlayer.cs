@@ -407,9 +407,7 @@ public class CPlayer : MonoBehaviour {
 			int secondMax=0;
 			int i=0;
 			int j=0;
-            TileToPlace tile;
-            foreach(TileToPlace tile0 in firstTiles){
-                tile = tile0;
+            foreach(TileToPlace tile in firstTiles){
 				// Score = tiles in hand sharing the tile's other value plus chain tiles already
 				// showing it. Example: pip 3 and tile 3|5 give otherVal 5, secondVal 3, row 5.
 				tile.tileValue=CountTilesOfPipValue(tile.otherVal)+board.Chain.CountTilesWithPip(tile.otherVal);
@@ -430,8 +428,7 @@ public class CPlayer : MonoBehaviour {
 			}
 			
 
-            foreach (TileToPlace tile1 in secondTiles){
-                tile = tile1;
+            foreach (TileToPlace tile in secondTiles){
                 tile.tileValue=CountTilesOfPipValue(tile.otherVal)+board.Chain.CountTilesWithPip(tile.otherVal);
                 if (GUISettingss.selDifficulty == 2)
                 {//third stage: a bot that si not so stupid and can count pip values ;-)

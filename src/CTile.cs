@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 
 [System.Serializable]
-public class TileToPlace : System.Object {
+public class TileToPlace {
 	public GameObject gameTile;
 	public int id;	
 	public int otherVal;
@@ -83,7 +83,7 @@ public class CTile : MonoBehaviour {
 	}
 	
 	public bool HasValues(Vector2 v){
-		bool returnVal = valuePair == new Vector2(v.x, v.y);
+		bool returnVal = valuePair == v;
 		
 		if (!returnVal){
 			returnVal = valuePair == new Vector2(v.y, v.x);

@@ -45,7 +45,7 @@ public class CameraControl : MonoBehaviour {
 	public void CenterCameraTo(Rect area){
 		// Height to fit: the area, one full tile length (half a tile on each side), and a margin.
 		float frustumHeight = area.height + GUISettingss.tileSize.z*0.5f*2 + frameOffset;
-		float fovRad = 0.017453292f * Camera.main.fieldOfView;
+		float fovRad = Mathf.Deg2Rad * Camera.main.fieldOfView;
 		// Distance at which that height fills the vertical field of view. For example, a height of
 		// 40 at 60° gives 40 / (2 · tan 30°) ≈ 34.6, rounded to 35.
 		float computedDist = frustumHeight / (2 * Mathf.Tan(fovRad/2));

@@ -30,11 +30,11 @@ public class ChainControl : MonoBehaviour {
 			if(!hasStarted) {
 				FindLimits();
 				hasStarted = true;
-				Vector2 v3 = Input.GetTouch(0).position;
+				Vector2 touchPos = Input.GetTouch(0).position;
 				// The viewport z is the depth from the camera; it is reused as the depth for
 				// ScreenToWorldPoint.
 				screenSpace = Camera.main.WorldToViewportPoint(myTransform.position);
-				offsetVect = Camera.main.ScreenToWorldPoint(new Vector3(v3.x,v3.y,screenSpace.z)) - myTransform.position;
+				offsetVect = Camera.main.ScreenToWorldPoint(new Vector3(touchPos.x,touchPos.y,screenSpace.z)) - myTransform.position;
 				isGoingBack = false;
 			}
 			else Move();
@@ -64,9 +64,9 @@ public class ChainControl : MonoBehaviour {
 		// Only player 0 can drag, and only while canDrag is set.
 		if (GameManager.sPlayerIndex == 0 && GameManager.Players[0].canDrag){
 			
-			Vector2 v3 = Input.GetTouch(0).position;
+			Vector2 touchPos = Input.GetTouch(0).position;
 			screenSpace = Camera.main.WorldToViewportPoint(myTransform.position);
-			pointVect = Camera.main.ScreenToWorldPoint(new Vector3(v3.x,v3.y,screenSpace.z)) - offsetVect;
+			pointVect = Camera.main.ScreenToWorldPoint(new Vector3(touchPos.x,touchPos.y,screenSpace.z)) - offsetVect;
 		   
 			int i = 0;
 			// Each limit child in turn is pulled back inside maxRadius of the world origin by

@@ -30,7 +30,7 @@ public class GUIGame : MonoBehaviour {
 		int width = GUISettingss.widthLimit;
 		// This local shadows the field. It is the screen height in GUI units, for example 1024 ·
 		// 1080 / 1920 = 576. this.height is the dialog height.
-		int height = GUISettingss.widthLimit * Screen.height/Screen.width;;
+		int height = GUISettingss.widthLimit * Screen.height/Screen.width;
 		
 		if(GameManager.bGameEnded){
 			GUI.skin = skinRest;

@@ -229,7 +229,4 @@ public class GUIInstructions : MonoBehaviour {
 			}
 		}
 	}
-	
-	public virtual void Main() {
-	}
 }

@@ -227,7 +227,4 @@ public class GUINavegation : MonoBehaviour {
 		PlayerPrefs.SetString("Scores", buffer);
 		PlayerPrefs.SetInt("ShowInstructions", GUISettingss.showInstructions == true ? 1 : 0);
 	}
-
-	public virtual void Main() {
-	}
 }

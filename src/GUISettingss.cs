@@ -63,10 +63,10 @@ public class GUISettingss : MonoBehaviour
 	public static string strLastTileIndName = "Last_Tile_Indicator";
 	
 	/// <summary>
-	/// The first char of the string gives the separator char '|'.
+	/// Ends each field of a saved match.
 	/// </summary>
 	[System.NonSerialized]
-	public static char cSplit = "|"[0];
+	public static char cSplit = '|';
 	
 	/// <summary>
 	/// A single separator means no match is saved.
@@ -409,24 +409,24 @@ public class GUISettingss : MonoBehaviour
 		// count, initial and last pip, and finally each chain tile's value, position and Euler
 		// angles.
 		string result = turns.ToSaveFormat() + cntPlayerIndex.ToSaveFormat();
-		int val1 = 0;
-		int val2 = 0;
+		int count = 0;
+		int index = 0;
 		for (int player = 0; player < players.Length; player++)
 		{
-			val1 = players[player].CountTilesOnHand();
-			result += val1.ToSaveFormat();
+			count = players[player].CountTilesOnHand();
+			result += count.ToSaveFormat();
 			
 			// Only the first CountTilesOnHand entries of tileObjs are written.
-			for (val2 = 0; val2 < val1; val2++)
-				result += ((CTile)players[player].tileObjs[val2].GetComponent(typeof(CTile))).valuePair.ToSaveFormat();
+			for (index = 0; index < count; index++)
+				result += ((CTile)players[player].tileObjs[index].GetComponent(typeof(CTile))).valuePair.ToSaveFormat();
 		}
 		
 		result += board.tableWidth.ToSaveFormat() + board.tableHeight.ToSaveFormat();
-		val1 = board.Chain.Count;
-		result += val1.ToSaveFormat();
+		count = board.Chain.Count;
+		result += count.ToSaveFormat();
 		result += board.Chain.initialPip.ToSaveFormat() + board.Chain.lastPip.ToSaveFormat();
 		
-		for (int tile = 0; tile < val1; tile++)
+		for (int tile = 0; tile < count; tile++)
 		{
 			result += ((CTile)board.Chain.chainObjs[tile].GetComponent(typeof(CTile))).valuePair.ToSaveFormat();
 			result += board.Chain.chainObjs[tile].transform.position.ToSaveFormat();

@@ -36,7 +36,6 @@ public class StackControl : MonoBehaviour
 		trs.localRotation = Quaternion.Euler(new Vector3(180, 0, 0));
 		indicatorRenderer = trs.renderer;
 		indicatorRenderer.enabled = false;
-		trs = null;
 	}
 	
 	public void Update()

@@ -149,9 +149,8 @@ public class TileControl : MonoBehaviour
             // Keeps the tile from dipping below world y = 0 while it eases in local space.
             if (myTransform.position.y < 0)
             {
-                int temp = 0;
                 Vector3 tmpVec = myTransform.position;
-                tmpVec.y = temp;
+                tmpVec.y = 0;
                 myTransform.position = tmpVec;
             }
 			if (Mathf.Abs(Vector3.Magnitude(myTransform.localPosition - targetPos)) <= Helpers.Utilities.Epsilon)
@@ -209,7 +208,7 @@ public class TileControl : MonoBehaviour
 		
 		if (animateScale)
 		{
-			myTransform.localScale = Vector3.Lerp(myTransform.localScale, targetScale, Time.deltaTime * kSpeed * 1);
+			myTransform.localScale = Vector3.Lerp(myTransform.localScale, targetScale, Time.deltaTime * kSpeed);
 			if (Vector3.Distance(myTransform.localScale, targetScale) <= Helpers.Utilities.Epsilon)
 			{
 				myTransform.localScale = targetScale;
@@ -720,9 +719,8 @@ public class TileControl : MonoBehaviour
                 // rather than three.
                 if (oldDir == TILE_DIRECTION.NORTH)
                 {
-                    float tempy = 359.8f;
                     Vector3 tmpVec = myTransform.eulerAngles;
-                    tmpVec.y = tempy;
+                    tmpVec.y = 359.8f;
                     myTransform.eulerAngles = tmpVec;
                 }
                 RotateTileTo(new Vector3(0, 270, 0));
