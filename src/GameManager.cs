@@ -380,9 +380,9 @@ public class GameManager : MonoBehaviour
 		board.Chain.initialPip = Convert.ToInt16(fields[field++]);
 		board.Chain.lastPip = Convert.ToInt16(fields[field++]);
 		int index = 0;
-		float x = 0;
-		float y = 0;
-		float z = 0;
+		float x = 0f;
+		float y = 0f;
+		float z = 0f;
 		Vector3 pos = Vector3.zero;
 		Vector3 lastEulerAngles = Vector3.zero;
 		i = 0;
